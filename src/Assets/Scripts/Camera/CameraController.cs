@@ -1,0 +1,4 @@
+public class CameraController : UnityEngine.MonoBehaviour
+{
+   
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AlbumCardUI : MonoBehaviour
+{
+    private CardCollectionEntry cardCollectionEntry;
+    private int page;
+
+    public Image spCollapsedCard;
+
+    public void Init(CardCollectionEntry cardCollectionEntry, int page)
+    {
+        this.cardCollectionEntry = cardCollectionEntry;
+        spCollapsedCard.sprite = GetCard().GetCollapsedCardSprite();
+        this.page = page;
+    }
+
+    public int GetPage() { return page; }
+
+    public NumberedCard GetCard()
+    {
+        return cardCollectionEntry.card;
+    }
+
+    public int GetAmountCards()
+    {
+        int amount = cardCollectionEntry.amount;
+        return amount;
+    }
+
+    public bool IsNewCard()
+    {
+        bool isNewCard = !cardCollectionEntry.viewed;
+        return isNewCard;
+    }
+
+    public void Viewed()
+    {
+        cardCollectionEntry.viewed = true;
+    }
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class CoinsRewardAnimationConfig
+{
+    public float burstRadius;
+    public int numCoins;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PhotoPrizes : MonoBehaviour
+{
+	public PhotoPrizes()
+	{
+
+	}
+}

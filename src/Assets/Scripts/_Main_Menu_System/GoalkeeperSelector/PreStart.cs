@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PreStart : MonoBehaviour {
+
+	public SceneLoader sceneLoader;
+
+	void Start () {
+	}
+}

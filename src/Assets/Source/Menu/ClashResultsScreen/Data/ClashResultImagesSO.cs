@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ClashResultImagesSO : ScriptableObject
+{
+  public string animationID;
+  public Sprite spClashImage;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PreClash : MonoBehaviour
+{
+    public void Init(Clash clash)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Neon Soccer/Cards/Card")]
+public class Card : ScriptableObject
+{
+    private const string RANDOM_CARD_ID = "card_random";
+    [Header("Card Fields")]
+    public string cardID;
+
+    public bool IsRandomCard()
+    {
+        bool isRandom = cardID == RANDOM_CARD_ID;
+        return isRandom;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EditorCardPrefab : MonoBehaviour
+{
+    public Sprite collapsedSprite;
+    
+}

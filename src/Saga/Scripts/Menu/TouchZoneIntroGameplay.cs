@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class TouchZoneIntroGameplay : MonoBehaviour, IPointerClickHandler
+{
+    public IntroGameplayController introGameplayController;
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        this.introGameplayController.StartGameplayTransition();
+    }
+}

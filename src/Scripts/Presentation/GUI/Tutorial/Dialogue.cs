@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Neon Soccer/Tutorial/Dialogue")]
+public class Dialogue : ScriptableObject
+{
+    public DialogueEntry[] entries;
+}
