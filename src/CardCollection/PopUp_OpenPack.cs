@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Soccer;
 
 public class PopUp_OpenPack : MonoBehaviour
 {

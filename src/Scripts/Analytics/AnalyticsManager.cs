@@ -3,8 +3,6 @@ using UnityEngine;
 
 using UnityEngine.Analytics;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
-using Stores;
 
 public class AnalyticsManager : Singleton<AnalyticsManager> 
 {

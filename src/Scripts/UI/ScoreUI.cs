@@ -19,7 +19,7 @@ public class ScoreUI : MonoBehaviour
 
     void Update()
     {
-        if(matchController.GetMatchState() == MatchController.MatchState.PLAYING)
+        if(matchController.GetMatchState() == MatchController.MatchState.PLAY_TIME)
         {
             lbMatchTime.text = matchController.GetFormattedMatchTime();
         }

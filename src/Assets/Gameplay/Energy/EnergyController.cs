@@ -93,7 +93,7 @@ public class EnergyController : MonoBehaviour
             UpdateEnergyBar(deltaTime);
         }
 
-        if(Singleton<GameController>.instance.gameState == GameController.GameState.ON_GAME)
+        if(Singleton<GameController>.instance.gameState == GameController.GameState.PLAYING)
         {
             if (startRotation)
             {

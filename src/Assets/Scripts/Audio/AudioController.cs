@@ -45,9 +45,12 @@ public class AudioController : Singleton<AudioController>
         chargeBall.FadeOut(0.5f, chargeBall.Stop);
     }
 
-    public void PlayFX(AudioFX.AudioFXType fxType, bool onlyOneInstance, bool loop)
+    public void PlayFX(AudioFX.AudioFXType fxType, bool onlyOneInstance = false, bool loop = false, bool fadeIn = false)
     {
-        PlayFX(fxType, onlyOneInstance, loop, -1f, -1f);
+        if (fadeIn)
+            FadeIn(fxType, 1f, onlyOneInstance, loop);
+        else
+            PlayFX(fxType, onlyOneInstance, loop, -1f, -1f);
     }
 
     public void PlayFX(AudioFX.AudioFXType fxType, bool onlyOneInstance, bool loop, float volume, float pitch)

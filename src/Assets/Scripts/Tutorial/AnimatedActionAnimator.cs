@@ -10,7 +10,7 @@ public class AnimatedActionAnimator : AnimatedAction
 
     int skipTriggerHash;                                                                // Trigger for Skip
 
-    public AnimatedActionAnimator(Animator animator, string animationTrigger, string actionState, float waitTime):
+    public AnimatedActionAnimator(Animator animator, string animationTrigger, string actionState, float waitTime = 0f):
         base(waitTime, null, null)
     {
         this.animator           = animator;

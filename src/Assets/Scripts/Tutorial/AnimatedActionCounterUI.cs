@@ -9,7 +9,7 @@ public class AnimatedActionCounterUI : AnimatedAction
     string numberFormat;
 
     public AnimatedActionCounterUI(Text lbCounter, string numberFormat, float animationTime, float counterSrc, float counterDst, 
-                                    System.Action animationFinishedAction, float waitTime, AudioFX.AudioFXType sfxType, float timeToSFX) :
+                                    System.Action animationFinishedAction, float waitTime, AudioFX.AudioFXType sfxType, float timeToSFX = 0f) :
         base(waitTime, sfxType, timeToSFX, null, null)
     {
         fxAnimatedCounter = new FX_AnimatedCounter();

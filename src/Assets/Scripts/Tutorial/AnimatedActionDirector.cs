@@ -13,7 +13,7 @@ public class AnimatedActionDirector
 
     System.Action actionOnFinish;
 
-    public AnimatedActionDirector(List<AnimatedAction> actions, System.Action actionOnFinish)
+    public AnimatedActionDirector(List<AnimatedAction> actions, System.Action actionOnFinish = null)
     {
         this.actions = actions;
         currentActionIndex = 0;

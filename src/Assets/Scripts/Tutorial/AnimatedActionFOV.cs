@@ -10,7 +10,7 @@ public class AnimatedActionFOV : AnimatedAction
     float animationTime;
     float currentTimer;
 
-    public AnimatedActionFOV(Camera camera, float srcFOV, float dstFOV, AnimationCurve curve, float animationTime, float waitTime) :
+    public AnimatedActionFOV(Camera camera, float srcFOV, float dstFOV, AnimationCurve curve, float animationTime, float waitTime = 0f) :
 
         base(waitTime, null, null)
     {

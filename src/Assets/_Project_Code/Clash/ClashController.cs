@@ -156,7 +156,7 @@ public class ClashController : MonoBehaviour
 
 		if (nextClash.enemyType != SoccerPlayerType.DEFENDER)
 		{
-			playerIndex = matchController.GetMatchState() == MatchController.MatchState.WINNING ? -1 : 2;
+			playerIndex = matchController.GetMatchState() == MatchController.MatchState.PLAY_TIME ? -1 : 2;
 		}
 		
 		cinematicDirector.PlaySequence(sequenceID, actionOnLastShot, timeToAction, playerIndex, actionAfterSequence);

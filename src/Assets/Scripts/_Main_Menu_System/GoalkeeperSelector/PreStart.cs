@@ -5,5 +5,6 @@ public class PreStart : MonoBehaviour {
 	public SceneLoader sceneLoader;
 
 	void Start () {
+		sceneLoader.LoadLoadingScene();
 	}
 }

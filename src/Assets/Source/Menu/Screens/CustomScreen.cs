@@ -5,7 +5,7 @@ public class CustomScreen : MonoBehaviour
   public CanvasGroup canvasGroup;
   public FadeUI fadeUI;
 
-  public void EnableScreen (float fadeTime)
+  public void EnableScreen (float fadeTime = 0.5f)
   {
     this.canvasGroup.blocksRaycasts = true;
     this.canvasGroup.interactable = true;
@@ -16,7 +16,7 @@ public class CustomScreen : MonoBehaviour
     }
   }
 
-  public void DisableScreen (float fadeTime)
+  public void DisableScreen (float fadeTime = 0.5f)
   {
     this.canvasGroup.blocksRaycasts = false;
     this.canvasGroup.interactable = false;

@@ -20,7 +20,7 @@ public class ClickFeedbackController : MonoBehaviour
     this.showing = true;
   }
 
-  public void NegativeFeedback(System.Action actionAfterFeedback)
+  public void NegativeFeedback(System.Action actionAfterFeedback = null)
   {
     if (this.showing)
     {

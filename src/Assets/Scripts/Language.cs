@@ -1,0 +1,7 @@
+public enum Language
+{
+    en,
+    es,
+    fr,
+    pt
+}

@@ -1,0 +1,4 @@
+public interface IAsyncResource
+{
+    void ResourceLoaded();
+}

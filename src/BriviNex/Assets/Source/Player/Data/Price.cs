@@ -1,0 +1,5 @@
+[System.Serializable]
+public class Price
+{
+  public int hcPrice;
+}

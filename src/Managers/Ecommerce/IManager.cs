@@ -1,0 +1,6 @@
+public interface IManager
+{
+    bool initialized { get; set; }
+    void Init();
+    bool IsInitialized();
+}

@@ -1,0 +1,30 @@
+using NeonSoccer;
+
+[System.Serializable]
+public class DailyReward
+{
+    public enum DailyRewardState
+    {
+        NOT_ACTIVE,
+        COUNTDOWN,
+        READY_TO_CLAIM
+    }
+
+    public string id;
+    public Reward reward;
+    public float timer;
+    public TimeUnit timeUnit;
+
+    public DailyRewardState state { get; set; }
+    public float currentTimer { get; set; }
+
+    public float GetInitialTimerInSeconds()
+    {
+        switch (timeUnit)
+        {
+            case TimeUnit.MINUTES: return timer * 60f;
+            case TimeUnit.HOURS: return timer * 3600f;
+            default: return timer;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CinematicSequence : MonoBehaviour
+{
+	public string sequenceID;
+
+	public CinematicShot[] shots;
+}

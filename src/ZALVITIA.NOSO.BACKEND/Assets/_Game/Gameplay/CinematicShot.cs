@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CinematicShot : MonoBehaviour
+{
+	public float duration;
+}

@@ -1,0 +1,8 @@
+public enum PoolType
+{
+    BARRIER,
+    BARRIERS_SMALL,
+    DEFENDERS,
+    COINS,
+    CHARGER_AREA
+}

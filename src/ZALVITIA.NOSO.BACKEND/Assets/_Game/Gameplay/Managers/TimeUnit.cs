@@ -1,0 +1,6 @@
+public enum TimeUnit
+{
+    SECONDS,
+    MINUTES,
+    HOURS
+}

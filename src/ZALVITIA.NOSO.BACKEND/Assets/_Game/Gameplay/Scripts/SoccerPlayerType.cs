@@ -1,0 +1,7 @@
+public enum SoccerPlayerType
+{
+    STRIKER,
+    DEFENDER,
+    GOALKEEPER,
+    ATTACK_DIAGONAL
+}

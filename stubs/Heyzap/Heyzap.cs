@@ -1,0 +1,76 @@
+// Stand-in for the Heyzap ads SDK: fetched ads are available, Show calls the display listener as the SDK does.
+using System;
+using System.Collections.Generic;
+
+namespace Heyzap
+{
+    public static class HeyzapAds
+    {
+        public static bool completeRewardedVideos = true;
+        public static readonly List<string> adsShown = new List<string>();
+        public static bool started { get; private set; }
+        public static bool gdprConsent { get; private set; }
+
+        public static void Start(string publisherId, int options)
+        {
+            started = true;
+            HZVideoAd.available = HZInterstitialAd.available = HZIncentivizedAd.available = false;
+        }
+
+        public static void SetGdprConsent(bool consent) => gdprConsent = consent;
+
+        internal static void Show(string kind, Action<string, string> listener, string result)
+        {
+            Console.WriteLine("Heyzap: showing " + kind + " ad");
+            adsShown.Add(kind);
+            listener?.Invoke("show", "default");
+            listener?.Invoke(result, "default");
+        }
+    }
+
+    public class HZVideoAd
+    {
+        public delegate void AdDisplayListener(string state, string tag);
+        static AdDisplayListener listener;
+        internal static bool available;
+        public static void SetDisplayListener(AdDisplayListener listener) => HZVideoAd.listener = listener;
+        public static void Fetch() => available = true;
+        public static bool IsAvailable() => available;
+        public static void Show()
+        {
+            if (available) HeyzapAds.Show("video", (s, t) => listener?.Invoke(s, t), "hide");
+            else listener?.Invoke("failed", "default");
+        }
+    }
+
+    public class HZInterstitialAd
+    {
+        public delegate void AdDisplayListener(string state, string tag);
+        static AdDisplayListener listener;
+        internal static bool available;
+        public static void SetDisplayListener(AdDisplayListener listener) => HZInterstitialAd.listener = listener;
+        public static void Fetch() => available = true;
+        public static bool IsAvailable() => available;
+        public static void Show()
+        {
+            if (available) HeyzapAds.Show("interstitial", (s, t) => listener?.Invoke(s, t), "hide");
+            else listener?.Invoke("failed", "default");
+        }
+    }
+
+    public class HZIncentivizedAd
+    {
+        public delegate void AdDisplayListener(string state, string tag);
+        static AdDisplayListener listener;
+        internal static bool available;
+        public static void SetDisplayListener(AdDisplayListener listener) => HZIncentivizedAd.listener = listener;
+        public static void Fetch() => available = true;
+        public static bool IsAvailable() => available;
+        public static void Show()
+        {
+            if (available) HeyzapAds.Show("incentivized", (s, t) => listener?.Invoke(s, t),
+                HeyzapAds.completeRewardedVideos ? "incentivized_result_complete" : "incentivized_result_incomplete");
+            else listener?.Invoke("failed", "default");
+        }
+    }
+}
