@@ -121,6 +121,25 @@ namespace UnityEngine
                     if (IsSerialized(f)) f.SetValue(dst, CloneValue(f.GetValue(src), map, depth));
         }
 
+        internal static void InitSerialized(object o, int depth)
+        {
+            for (var t = o.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var ft = f.FieldType;
+                    if (ft.IsValueType || typeof(Object).IsAssignableFrom(ft) || !IsSerialized(f) || f.GetValue(o) != null) continue;
+                    if (ft == typeof(string)) f.SetValue(o, "");
+                    else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (depth < 7)
+                    {
+                        var v = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                            ? Activator.CreateInstance(ft, true) : RuntimeHelpers.GetUninitializedObject(ft);
+                        if (!(v is IList) && !(v is UnityEventBase)) InitSerialized(v, depth + 1);
+                        f.SetValue(o, v);
+                    }
+                }
+        }
+
         internal static bool IsSerialized(FieldInfo f) =>
             !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && IsSerializable(f.FieldType);
 
@@ -244,6 +263,7 @@ namespace UnityEngine
                 return rt;
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            InitSerialized(c, 0);
             c.m_GameObject = this;
             components.Add(c);
             if (c is Transform t) m_Transform = t;
@@ -387,7 +407,12 @@ namespace UnityEngine
             Engine.Send(o, "OnEnable");
             return o;
         }
-        internal static ScriptableObject Create(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+        internal static ScriptableObject Create(Type type)
+        {
+            var o = (ScriptableObject)Activator.CreateInstance(type, true);
+            InitSerialized(o, 0);
+            return o;
+        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

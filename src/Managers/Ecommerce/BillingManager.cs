@@ -7,6 +7,8 @@ public class BillingManager : Singleton<BillingManager>, IManager
     public IAPStore iapStore;
     public InGameStore ingameStore;
 
+    void Start() { Init(); }
+
     public void Init()
     {
         iapStore.Init();

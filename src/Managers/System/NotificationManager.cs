@@ -35,7 +35,6 @@ public class NotificationManager : Singleton<NotificationManager>{
     public void DailyRewardNotificationCallback()
     {
         Singleton<AnalyticsManager>.instance.AppOpenedByDailyRewardNotification();
-        MenuController.currentShortcut = MenuController.ScreenShortcut.DAILY_REWARDS;
     }
 
     public void Init()

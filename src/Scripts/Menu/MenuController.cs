@@ -115,10 +115,10 @@ public class MenuController : Singleton<MenuController>
         {
             System.Action onInterstitialEnd = () => { _StartGame(tournament); };
             Singleton<AdsManager>.instance.ShowInterstitial(onInterstitialEnd);
-            Singleton<DataManager>.instance.firstMatchOnSesionPassed = true;
         }
         else
         {
+            Singleton<DataManager>.instance.firstMatchOnSesionPassed = true;
             _StartGame(tournament);
         }
     }

@@ -22,6 +22,8 @@ public class CinematicDirector : MonoBehaviour
 
 	public CinematicSequence[] sequences;
 
+	public ClashController clashController;
+
 	private List<SequencePlayback> playbacks = new List<SequencePlayback>();
 
 	private void Start()
@@ -29,6 +31,13 @@ public class CinematicDirector : MonoBehaviour
 		for (int i = 0; i < sequences.Length; i++)
 		{
 			HideShots(sequences[i]);
+			for (int j = 0; j < sequences[i].shots.Length; j++)
+			{
+				foreach (BallBehaviourInClash ball in sequences[i].shots[j].GetComponentsInChildren<BallBehaviourInClash>(true))
+				{
+					ball.Init(clashController, clashController.GetCurrentClash() != null ? clashController.GetBallClashConfig() : null);
+				}
+			}
 		}
 	}
 

@@ -27,7 +27,7 @@ public class SelectGoalkeeperScreen : MonoBehaviour
 
 	public void GoToLevel(GameplayTimeline gameplayTimeline)
 	{
-        tournaments[0].timelines[0] = gameplayTimeline;
+        tournaments[0].timelines[tournamentsDatabase.selectedTimelineIndex] = gameplayTimeline;
         selectedTournament = tournaments[0];
         GoTo2Game();
 	}
@@ -64,6 +64,6 @@ public class SelectGoalkeeperScreen : MonoBehaviour
 	private void GoTo2Game()
 	{
 		tournamentsDatabase.selectedTournamnet = selectedTournament;
-		SceneManager.LoadScene(1);
+		Singleton<SceneLoader>.instance.GoToGameFromMainMenu(selectedTournament.GetGameplayConfigurationPath());
 	}
 }
