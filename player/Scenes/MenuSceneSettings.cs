@@ -24,10 +24,10 @@ public static partial class Scenes
         screen.buttonMute.lbVolume = Build.Label("lbVolume", mute.transform);
     }
 
-    // No screen class of the game carries the DEBUG ScreenData (prefab "Screen_Debug"): DebugScreen below stands in.
+    // The DEBUG screen (ScreenData prefab "Screen_Debug").
     static void BuildDebugScreen()
     {
-        DebugScreen screen = MenuParts.Screen<DebugScreen>("Debug", null);
+        Screen_Debug screen = MenuParts.Screen<Screen_Debug>("Debug", null);
         SelectGoalkeeperScreen select = screen.gameObject.AddComponent<SelectGoalkeeperScreen>();
         select.tournamentsDatabase = MenuParts.TournamentsDb;
         select.tournaments = select.tournamentsDatabase.tournaments;
@@ -43,10 +43,5 @@ public static partial class Scenes
             button.SetupText(name);
             return button;
         });
-    }
-
-    class DebugScreen : AbstractScreen
-    {
-        public override void ResetScreen() { }
     }
 }

@@ -1,0 +1,6 @@
+public class Screen_Debug : AbstractScreen
+{
+    public override void ResetScreen()
+    {
+    }
+}
