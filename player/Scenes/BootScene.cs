@@ -9,7 +9,7 @@ public static partial class Scenes
         string[] moduleNames = { "PlayerConfigModule", "PlayerEconomyModule", "PlayerProgressionModule", "CardsProgressionModule",
             "TournamentsProgressionModule", "DailyRewardsModule", "AdsModule" };
         string[] languages = { "en", "es", "fr", "pt" };
-        string[] iapProducts = { "CoinsSmall", "CoinsBig", "NoAds" };
+        string[] iapProducts = { "CoinsSmall", "CoinsBig" };
         T Module<T>(string name) where T : Object => Build.Asset<T>("Modules/" + name);
         Transform managers = Build.Obj("Managers").transform;
         PlayerConfigModule playerConfig = GameParts.PlayerConfig;

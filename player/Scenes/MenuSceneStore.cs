@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The store: boosters bought with coins (IAPVC), coin packs and no-ads with real money (IAPRC), the confirm and
+// The store: boosters and no-ads bought with coins (IAPVC), coin packs with real money (IAPRC), the confirm and
 // not-enough-money popups, and the purchase animations of the booster and coin zones.
 public static partial class Scenes
 {
@@ -23,27 +23,27 @@ public static partial class Scenes
         scroll.verticalLimits = new Vector2(0f, 8f);
         scroll.scrollSpeed = 1f;
         scroll.decelerateSpeed = 2f;
-        Build.LocalizedLabel("lbStoreBoosters", content, "str_store_boosters");
-        store.iapvcElements = Array.ConvertAll(new[] { "BoostersX1", "BoostersX3" }, name =>
+        IAPVC_ElementUI CoinProduct(string name, Transform parent)
         {
-            IAPVC_ElementUI element = Build.Add<IAPVC_ElementUI>("btBuy" + name, content);
+            IAPVC_ElementUI element = Build.Add<IAPVC_ElementUI>("btBuy" + name, parent);
             element.gameObject.AddComponent<Image>();
             element.storeProduct = Build.Asset<IAPVC_Product>("Store/" + name);
             element.spProductImage = Build.Add<Image>("spProductImage", element.transform);
             element.priceElement = Price(name, element.transform);
-            element.lbBoostersAmount = Build.Label("lbBoostersAmount" + name, element.transform);
+            if (element.storeProduct.reward.packs.Length > 0)
+                element.lbBoostersAmount = Build.Label("lbBoostersAmount" + name, element.transform);
             return element;
-        });
-        store.iapvcBuyBoosterUI = store.iapvcElements[0];
+        }
+        Build.LocalizedLabel("lbStoreBoosters", content, "str_store_boosters");
+        IAPVC_ElementUI[] boosterElements = { CoinProduct("BoostersX1", content), CoinProduct("BoostersX3", content) };
+        store.iapvcBuyBoosterUI = boosterElements[0];
         store.btBuyBooster = store.iapvcBuyBoosterUI.transform;
 
         Build.LocalizedLabel("lbStoreCoins", content, "str_store_coins");
-        store.buyNoAdsZone = Build.Obj("buyNoAdsZone", content);
-        Build.LocalizedLabel("lbStoreNoAds", store.buyNoAdsZone.transform, "str_store_no_ads");
-        store.iapStore.products = Array.ConvertAll(new[] { "CoinsSmall", "CoinsBig", "NoAds" }, name => Build.Asset<IAPRC_Product>("Store/" + name));
+        store.iapStore.products = Array.ConvertAll(new[] { "CoinsSmall", "CoinsBig" }, name => Build.Asset<IAPRC_Product>("Store/" + name));
         store.iaprcElements = Array.ConvertAll(store.iapStore.products, product =>
         {
-            IAPRC_ElementUI element = Build.Add<IAPRC_ElementUI>("btBuy" + product.name, product.reward.disableAds ? store.buyNoAdsZone.transform : content);
+            IAPRC_ElementUI element = Build.Add<IAPRC_ElementUI>("btBuy" + product.name, content);
             element.gameObject.AddComponent<Image>();
             element.storeProduct = product;
             element.spProductImage = Build.Add<Image>("spProductImage", element.transform);
@@ -51,6 +51,9 @@ public static partial class Scenes
             element.lbNumCaps = Build.Label("lbNumCaps" + product.name, element.transform);
             return element;
         });
+        store.buyNoAdsZone = Build.Obj("buyNoAdsZone", content);
+        Build.LocalizedLabel("lbStoreNoAds", store.buyNoAdsZone.transform, "str_store_no_ads");
+        store.iapvcElements = new[] { boosterElements[0], boosterElements[1], CoinProduct("NoAds", store.buyNoAdsZone.transform) };
 
         // The purchase animations: "OPEN" on selecting, "PURCHASE" (its end event StartCounterAnimation moves the top
         // bar's counter), "CLOSE" without purchase; the boosters' end state carries SB_OpenBoosterZone, which ends the purchase.
@@ -64,7 +67,8 @@ public static partial class Scenes
         boosters.animationsOpenBoosters = new[]
         {
             PurchaseZone("boosterAnimation1", boosters.transform, 1, boosterTable, "BoostersX1", "BoostersGift"),
-            PurchaseZone("boosterAnimation3", boosters.transform, 3, boosterTable, "BoostersX3")
+            PurchaseZone("boosterAnimation3", boosters.transform, 3, boosterTable, "BoostersX3"),
+            PurchaseZone("noAdsAnimation", boosters.transform, 0, boosterTable, "NoAds")
         };
 
         OpenCoinsPackZone coins = store.openCoinsPackZone = Build.Add<OpenCoinsPackZone>("openCoinsPackZone", store.transform);
@@ -76,7 +80,7 @@ public static partial class Scenes
         AnimatorController coinsTable = PurchaseTable(false);
         coins.animationsPurchases = new[]
         {
-            PurchaseZone("coinsAnimationSmall", coins.transform, 0, coinsTable, "CoinsSmall", "NoAds"),
+            PurchaseZone("coinsAnimationSmall", coins.transform, 0, coinsTable, "CoinsSmall"),
             PurchaseZone("coinsAnimationBig", coins.transform, 0, coinsTable, "CoinsBig")
         };
 

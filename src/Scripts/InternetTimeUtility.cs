@@ -8,7 +8,7 @@ public class InternetTimeUtility
     private const string TAG = "InternetTimeUtility";
     private const float timeToNextRequest = 2f;
 
-    string[] ntpServers = new string[] { "time1.google.com", "time2.google.com", "time3.google.com", "time4.google.com", "time.nist.gov" };
+    string[] ntpServers = (Environment.GetEnvironmentVariable("NEON_SOCCER_NTP_SERVERS") ?? "time1.google.com,time2.google.com,time3.google.com,time4.google.com,time.nist.gov").Split(',');
     int requestAttempts = 4;
 
     DateTime networkTime;

@@ -9,6 +9,11 @@ using Xunit;
 // Starts the game through the player, in a data folder of its own, and reads what the player shows.
 public static class Play
 {
+    static Play()
+    {
+        Environment.SetEnvironmentVariable("NEON_SOCCER_NTP_SERVERS", "127.0.0.1");
+    }
+
     public static string NewFolder()
     {
         return Path.Combine(Path.GetTempPath(), "neonsoccer-tests", Guid.NewGuid().ToString("N"));
