@@ -59,7 +59,7 @@ public static partial class Scenes
         topbar.cardsProgressionModule = menu.cardsProgression;
         topbar.menuController = menu;
         topbar.lbHC = Build.Label("lbHC", topbar.transform);
-        Button packs = MenuParts.Button("btTopbarPacks", topbar.transform, topbar.GoToOpenPacks);
+        Button packs = MenuParts.Button("btTopbarPacks", topbar.transform, menu.GoToOpenPacksDirectly);
         topbar.lbPacksQuantity = Build.Label("lbPacksQuantity", packs.transform);
         topbar.animatedCurrency = Build.Add<AnimatedCounterUI>("animatedCurrency", topbar.transform);
         topbar.animatedCurrency.lbCounter = topbar.lbHC;

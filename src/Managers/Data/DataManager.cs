@@ -186,7 +186,7 @@ public class DataManager : Singleton<DataManager> {
             string destination = System.IO.Path.Combine(Application.persistentDataPath, STATE_FILE_NAME);
 
             // Open file with FileStream
-            FileStream file = System.IO.File.Open(destination, FileMode.Open);
+            using FileStream file = System.IO.File.Open(destination, FileMode.Open);
             // Open binary formatter
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();

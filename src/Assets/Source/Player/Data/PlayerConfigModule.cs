@@ -114,7 +114,7 @@ public class PlayerConfigModule : Module
 
       this.resolutionReduced = true;
     }
-    else
+    else if (!this.lowGraphicsSelected)
     {
       this.resolutionReduced = false;
 
