@@ -86,6 +86,7 @@ public class SceneLoader : Singleton<SceneLoader>
         director.AddAsyncProcess(new AsyncProcessLoadScene(scene, true, null, false, null, null));
 
         Singleton<AudioController>.instance.GoToBetweenScenes();
+        Singleton<Backbutton>.instance.Clear();
         screenLoading.Show(StartChange);
     }
 

@@ -59,7 +59,7 @@ public class FX_AnimatedCounter
     public int GetCurrentCounter()
     {
         if (finished || animationTime <= 0f)
-            return Mathf.RoundToInt(dstCounter);
-        return Mathf.RoundToInt(Mathf.Lerp(srcCounter, dstCounter, elapsedTime / animationTime));
+            return (int)dstCounter;
+        return (int)Mathf.Lerp(srcCounter, dstCounter, elapsedTime / animationTime);
     }
 }

@@ -26,17 +26,17 @@ public class FadeUI : MonoBehaviour
 
     public void PrepareToFadeIn(float fadeTime, bool loop = false, Action onFadeFinished = null)
     {
-        PrepareToFade(0f, 1f, fadeTime, loop, onFadeFinished);
+        PrepareToFade(GetAlpha(), 1f, fadeTime, loop, onFadeFinished);
     }
 
     public void PrepareToFadeOut(float fadeTime, bool loop = false, Action onFadeFinished = null)
     {
-        PrepareToFade(1f, 0f, fadeTime, loop, onFadeFinished);
+        PrepareToFade(GetAlpha(), 0f, fadeTime, loop, onFadeFinished);
     }
 
     public void HideFromCurrentState(float fadeTime)
     {
-        PrepareToFade(GetAlpha(), 0f, fadeTime, false);
+        PrepareToFadeOut(fadeTime);
     }
 
     public void UpdateFade(float deltaTime)
