@@ -8,16 +8,13 @@ namespace Heyzap
     {
         public static bool completeRewardedVideos = true;
         public static readonly List<string> adsShown = new List<string>();
-        public static bool started { get; private set; }
-        public static bool gdprConsent { get; private set; }
 
         public static void Start(string publisherId, int options)
         {
-            started = true;
             HZVideoAd.available = HZInterstitialAd.available = HZIncentivizedAd.available = false;
         }
 
-        public static void SetGdprConsent(bool consent) => gdprConsent = consent;
+        public static void SetGdprConsent(bool consent) => Console.WriteLine("Heyzap: GDPR consent " + consent);
 
         internal static void Show(string kind, Action<string, string> listener, string result)
         {
@@ -49,7 +46,6 @@ namespace Heyzap
         static AdDisplayListener listener;
         internal static bool available;
         public static void SetDisplayListener(AdDisplayListener listener) => HZInterstitialAd.listener = listener;
-        public static void Fetch() => available = true;
         public static bool IsAvailable() => available;
         public static void Show()
         {

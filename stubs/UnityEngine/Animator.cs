@@ -5,7 +5,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
     public class RuntimeAnimatorController : Object { }
 
@@ -50,10 +50,7 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int shortNameHash { get; internal set; }
-        public int fullPathHash { get; internal set; }
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool IsName(string name) { int h = Animator.StringToHash(name); return h != 0 && (h == shortNameHash || h == fullPathHash); }
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -97,20 +94,8 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => triggers.Add(id);
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => triggers.Remove(id);
         public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
         public void SetFloat(int id, float value) => parameters[id] = value;
-        public float GetFloat(string name) => GetFloat(StringToHash(name));
-        public float GetFloat(int id) => parameters.TryGetValue(id, out var v) && v is float f ? f : 0;
-        public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
-        public void SetBool(int id, bool value) => parameters[id] = value;
-        public bool GetBool(string name) => GetBool(StringToHash(name));
-        public bool GetBool(int id) => parameters.TryGetValue(id, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
-        public void SetInteger(int id, int value) => parameters[id] = value;
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => parameters.TryGetValue(id, out var v) && v is int i ? i : 0;
 
         public void Rebind() { state = null; time = 0; ended = false; triggers.Clear(); }
 
@@ -131,8 +116,6 @@ namespace UnityEngine
             return new AnimatorStateInfo
             {
                 shortNameHash = s.hash,
-                fullPathHash = StringToHash("Base Layer." + s.name),
-                length = s.length,
                 normalizedTime = s != state ? 0 : s.length > 0 ? time / s.length : 1
             };
         }

@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         [SerializeField] float m_Length = 1;
         public float length => m_Length;
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, m_Length = (float)lengthSamples / frequency };
     }
 
     public class AudioSource : Behaviour
@@ -17,7 +15,7 @@ namespace UnityEngine
         [SerializeField] AudioClip m_Clip;
         [SerializeField] AudioMixerGroup m_Output;
         [SerializeField] float m_Volume = 1, m_Pitch = 1;
-        [SerializeField] bool m_Loop, m_Mute, m_PlayOnAwake = true;
+        [SerializeField] bool m_Loop, m_PlayOnAwake = true;
         [SerializeField] int m_Priority = 128;
         bool playing, paused;
         float startedAt, pausedAt;
@@ -27,16 +25,10 @@ namespace UnityEngine
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
         public float pitch { get => m_Pitch; set => m_Pitch = value; }
         public bool loop { get => m_Loop; set => m_Loop = value; }
-        public bool mute { get => m_Mute; set => m_Mute = value; }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
         public int priority { get => m_Priority; set => m_Priority = value; }
 
         float Elapsed => ((paused ? pausedAt : Time.unscaledTime) - startedAt) * m_Pitch;
-        public float time
-        {
-            get => !playing || m_Clip == null ? 0 : m_Loop ? Mathf.Repeat(Elapsed, m_Clip.length) : Mathf.Min(Elapsed, m_Clip.length);
-            set { startedAt = (paused ? pausedAt : Time.unscaledTime) - (m_Pitch != 0 ? value / m_Pitch : 0); }
-        }
         public bool isPlaying => playing && !paused && isOn && m_Clip != null && (m_Loop || Elapsed < m_Clip.length);
 
         public void Play() { if (!isOn) return; playing = true; paused = false; startedAt = Time.unscaledTime; }
@@ -65,11 +57,7 @@ namespace UnityEngine.Audio
         }
     }
 
-    public class AudioMixerGroup : Object
-    {
-        [SerializeField] internal AudioMixer m_Mixer;
-        public AudioMixer audioMixer => m_Mixer ??= AudioMixer.shared ??= new AudioMixer { name = "Mixer" };
-    }
+    public class AudioMixerGroup : Object { }
 
     public class AudioMixerSnapshot : Object
     {

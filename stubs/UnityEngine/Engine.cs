@@ -194,7 +194,7 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine { owner = owner, routine = routine };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Resume(c);
@@ -219,7 +219,6 @@ namespace UnityEngine
                 var y = e.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y; c.frame = Time.frameCount;
-                if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
                 return;
             }
         }
@@ -233,7 +232,6 @@ namespace UnityEngine
                 {
                     Coroutine o => o.done,
                     AsyncOperation op => op.isDone,
-                    WaitForSeconds _ => Time.time >= c.until,
                     _ => true
                 };
                 if (ready) Resume(c);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object, GameObject, Component, Behaviour, MonoBehaviour, ScriptableObject and the coroutine yields.
+// Stand-in for UnityEngine.Object, GameObject, Component, Behaviour, MonoBehaviour, ScriptableObject and Coroutine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,12 +30,8 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 
-        public static Object Instantiate(Object original) => Clone(original, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
 
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -95,7 +91,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, SceneData scene, Dictionary<object, object> map)
         {
-            var g = new GameObject(src.name, scene) { m_Active = src.m_Active, m_Tag = src.m_Tag, layer = src.layer };
+            var g = new GameObject(src.name, scene) { m_Active = src.m_Active, layer = src.layer };
             map[src] = g;
             foreach (var c in src.components)
             {
@@ -187,10 +183,8 @@ namespace UnityEngine
         internal SceneData sceneData;
         internal Transform m_Transform;
         internal bool m_Active = true;
-        internal string m_Tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -211,9 +205,6 @@ namespace UnityEngine
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => sceneData != null && ActiveChain;
         internal bool ActiveChain => m_Active && (m_Transform.m_Parent == null || m_Transform.m_Parent.gameObject.ActiveChain);
-        public Scene scene => new Scene(sceneData);
-        public string tag { get => m_Tag; set => m_Tag = value; }
-        public bool CompareTag(string tag) => m_Tag == tag;
 
         public void SetActive(bool value)
         {
@@ -249,8 +240,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var need in new[] { r.m_Type0, r.m_Type1 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             if (typeof(Transform).IsAssignableFrom(type) && m_Transform != null)
             {
                 if (m_Transform.GetType() == type || !typeof(RectTransform).IsAssignableFrom(type)) return m_Transform;
@@ -275,13 +265,11 @@ namespace UnityEngine
         public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in components) if (c is T t) l.Add(t); return l.ToArray(); }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default;
         }
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var l = new List<Component>();
@@ -301,7 +289,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!activeInHierarchy) return;
@@ -323,14 +310,9 @@ namespace UnityEngine
         public Transform transform => m_GameObject?.m_Transform;
         public override string name { get => m_GameObject?.name; set => m_GameObject.name = value; }
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_GameObject.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -386,11 +368,6 @@ namespace UnityEngine
             return Engine.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Engine.coroutines) if (c.owner == this && c.routine == routine) c.Stop();
-        }
         public void StopAllCoroutines()
         {
             foreach (var c in Engine.coroutines) if (ReferenceEquals(c.owner, this)) c.Stop();
@@ -417,23 +394,13 @@ namespace UnityEngine
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;
-        internal float until;
         internal bool done;
         internal void Stop() => done = true;
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 }

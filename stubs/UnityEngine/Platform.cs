@@ -35,7 +35,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -48,28 +48,26 @@ namespace UnityEngine
         internal static void Clear() { pressed.Clear(); down.Clear(); multiTouchEnabled = true; }
     }
 
-    public enum SystemLanguage { Dutch = 9, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Portuguese = 28, Russian = 30, Spanish = 34, Unknown = 42 }
+    public enum SystemLanguage { English = 10, French = 14, Portuguese = 28, Spanish = 34 }
 
     public static class Application
     {
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "NeonSoccer");
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
         public static void Quit() => Engine.Quit();
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
     }
 
     public struct Resolution
     {
-        public int width, height, refreshRate;
+        public int width, height;
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+        public static Resolution currentResolution => new Resolution { width = width, height = height };
         public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
         internal static void Clear() { width = 1080; height = 1920; }
     }
@@ -114,13 +112,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value);
-        public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
         internal static void Clear() { prefs = null; loadedFrom = null; }
     }
 
@@ -132,12 +123,11 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Engine.Report(exception);
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public static readonly List<(string className, string method, object[] args)> calls = new List<(string, string, object[])>();
         readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args) : this(className) => Record("<init>", args);
         private protected AndroidJavaObject(string className) { this.className = className; }
 
         void Record(string method, object[] args)
@@ -149,12 +139,8 @@ namespace UnityEngine
         T Result<T>(string method) =>
             typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject(className + "." + method + "()") : default;
 
-        public void Call(string methodName, params object[] args) => Record(methodName, args);
-        public T Call<T>(string methodName, params object[] args) { Record(methodName, args); return Result<T>(methodName); }
         public void CallStatic(string methodName, params object[] args) => Record(methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) { Record(methodName, args); return Result<T>(methodName); }
         public T GetStatic<T>(string fieldName) { Record(fieldName, new object[0]); return Result<T>(fieldName); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -165,7 +151,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+    public enum AnalyticsResult { Ok }
 
     public static class Analytics
     {

@@ -1,13 +1,12 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a billing service that answers unpaid; only TestStore.Approve lets a purchase through.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
+    public enum InitializationFailureReason { }
 
     public interface IStoreListener
     {
@@ -28,19 +27,13 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
+        public ProductDefinition(string id) { this.id = id; }
         public string id { get; }
-        public string storeSpecificId { get; }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
     {
         public string localizedPriceString { get; internal set; } = "";
-        public string localizedTitle { get; internal set; } = "";
-        public string isoCurrencyCode { get; internal set; } = "";
-        public decimal localizedPrice { get; internal set; }
     }
 
     public class Product
@@ -48,16 +41,12 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition) { this.definition = definition; }
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; } = new ProductMetadata();
-        public bool availableToPurchase => true;
-        public string receipt { get; internal set; }
-        public string transactionID { get; internal set; }
     }
 
     public class ProductCollection
     {
         readonly List<Product> list;
         internal ProductCollection(List<Product> list) { this.list = list; }
-        public Product[] all => list.ToArray();
         public Product WithID(string id) => list.Find(p => p.definition.id == id);
     }
 
@@ -77,7 +66,7 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-        public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id, type)); return this; }
+        public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id)); return this; }
     }
 
     public static class UnityPurchasing
@@ -92,14 +81,13 @@ namespace UnityEngine.Purchasing
     public class TestStore : IStoreController, IExtensionProvider
     {
         static readonly List<string> approved = new List<string>();
-        static int transactions;
         readonly IStoreListener listener;
         readonly List<Product> list;
 
         internal TestStore(IStoreListener listener, List<Product> list) { this.listener = listener; this.list = list; }
 
         public static void Approve(string productId) => approved.Add(productId);
-        internal static void Clear() { approved.Clear(); transactions = 0; }
+        internal static void Clear() { approved.Clear(); }
 
         public ProductCollection products => new ProductCollection(list);
         public void InitiatePurchase(string productId)
@@ -111,19 +99,7 @@ namespace UnityEngine.Purchasing
                 Engine.nextFrame.Add(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
                 return;
             }
-            product.transactionID = "T" + ++transactions;
-            product.receipt = "{\"Store\":\"TestStore\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"" + productId + "\"}";
             Engine.nextFrame.Add(() => listener.ProcessPurchase(new PurchaseEventArgs(product)));
         }
-    }
-}
-
-namespace UnityEngine.Purchasing.Security
-{
-    public interface IPurchaseReceipt
-    {
-        string productID { get; }
-        DateTime purchaseDate { get; }
-        string transactionID { get; }
     }
 }

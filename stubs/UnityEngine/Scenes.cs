@@ -4,12 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; private set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
 
         internal virtual void Advance() => Complete();
@@ -27,7 +26,6 @@ namespace UnityEngine.SceneManagement
     internal class SceneData
     {
         internal int buildIndex;
-        internal string name;
         internal bool isLoaded;
     }
 
@@ -37,23 +35,18 @@ namespace UnityEngine.SceneManagement
     {
         internal readonly SceneData data;
         internal Scene(SceneData data) { this.data = data; }
-        public int buildIndex => data?.buildIndex ?? -1;
-        public string name => data?.name;
         public bool isLoaded => data != null && data.isLoaded;
-        public bool IsValid() => data != null;
-        public static bool operator ==(Scene a, Scene b) => a.data == b.data;
-        public static bool operator !=(Scene a, Scene b) => a.data != b.data;
         public override bool Equals(object o) => o is Scene s && s.data == data;
         public override int GetHashCode() => data?.GetHashCode() ?? 0;
     }
 
     public static class SceneManager
     {
-        static readonly Dictionary<int, (string name, Action build)> registry = new Dictionary<int, (string, Action)>();
+        static readonly Dictionary<int, Action> registry = new Dictionary<int, Action>();
         static readonly List<SceneData> loaded = new List<SceneData>();
         static SceneData active, ddol;
 
-        public static void RegisterScene(int buildIndex, string name, Action build) => registry[buildIndex] = (name, build);
+        public static void RegisterScene(int buildIndex, string name, Action build) => registry[buildIndex] = build;
 
         internal static void Clear()
         {
@@ -64,22 +57,14 @@ namespace UnityEngine.SceneManagement
         {
             if (active == null)
             {
-                active = new SceneData { buildIndex = -1, name = "", isLoaded = true };
+                active = new SceneData { buildIndex = -1, isLoaded = true };
                 loaded.Add(active);
             }
             return active;
         }
 
-        internal static SceneData Ddol() => ddol ??= new SceneData { buildIndex = -1, name = "DontDestroyOnLoad", isLoaded = true };
+        internal static SceneData Ddol() => ddol ??= new SceneData { buildIndex = -1, isLoaded = true };
 
-        public static int sceneCount => loaded.Count;
-        public static Scene GetActiveScene() => new Scene(Active());
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded || scene.data == ddol) return false;
-            active = scene.data;
-            return true;
-        }
         public static Scene GetSceneByBuildIndex(int buildIndex) => new Scene(loaded.Find(s => s.buildIndex == buildIndex));
 
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
@@ -90,12 +75,12 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            if (!registry.TryGetValue(sceneBuildIndex, out var entry))
+            if (!registry.TryGetValue(sceneBuildIndex, out var build))
             {
                 Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it has not been added to the build settings.");
                 return null;
             }
-            var op = new LoadOperation { index = sceneBuildIndex, mode = mode, entry = entry };
+            var op = new LoadOperation { index = sceneBuildIndex, mode = mode, build = build };
             Engine.operations.Add(op);
             return op;
         }
@@ -122,16 +107,16 @@ namespace UnityEngine.SceneManagement
         {
             internal int index;
             internal LoadSceneMode mode;
-            internal (string name, Action build) entry;
+            internal Action build;
 
             internal override void Advance()
             {
                 if (progress < 0.9f || !allowSceneActivation) { progress = Math.Min(0.9f, progress + 0.3f); return; }
-                var scene = new SceneData { buildIndex = index, name = entry.name, isLoaded = true };
+                var scene = new SceneData { buildIndex = index, isLoaded = true };
                 if (mode == LoadSceneMode.Single) foreach (var s in loaded.ToArray()) Destroy(s);
                 loaded.Add(scene);
                 if (mode == LoadSceneMode.Single || active == null) active = scene;
-                Engine.Build(scene, entry.build);
+                Engine.Build(scene, build);
                 Complete();
             }
         }

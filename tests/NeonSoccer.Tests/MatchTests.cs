@@ -4,7 +4,7 @@ using Xunit;
 
 // Matches played through the player (issue 8) and the low frame rate popup (issue 10, item 10). A returning player's first match in a tournament runs the Medium timeline:
 // the right charger passes at 5 s of the timeline, the posts at 9.4 s and 10.9 s, the first defender's versus at 12.5 s,
-// the across barriers at 15 s and 16.5 s, the left discharger at 19.4 s, the goalkeeper's versus at 24.4 s.
+// the across barriers at 15 s and 16.5 s, the left discharger at 19.4 s, the second defender's versus at 21 s, the goalkeeper's versus at 24 s.
 public class MatchTests
 {
     [Fact]
@@ -46,6 +46,23 @@ public class MatchTests
         Assert.True(before - Match.Steer(player, 17f, 100) > 0.15f, "the across barrier's hit costs more than the run");
         before = Match.Steer(player, 18.6f, -100, 19.5f, 0);
         Assert.True(before - Match.Steer(player, 20f, 0) > 0.05f, "the left discharger drains faster than the run");
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void ThePauseButtonStopsTheClockAndItsScreenMutesContinuesAndGoesToTheMainMenu()
+    {
+        GamePlayer player = Match.Start();
+        player.Do("tap btPause", "wait 0.5");
+        string clock = Match.Game.matchController.GetFormattedMatchTime();
+        Assert.Contains("lbVolume: Sound off", player.Do("wait 2", "tap btMute", "show"));
+        Assert.Equal(clock, Match.Game.matchController.GetFormattedMatchTime());
+        Assert.True(Play.Data.playerConfigModule.muted);
+        Assert.Equal("Muted", MenuGame.Snapshot);
+
+        player.Do("tap btContinue", "wait 1");
+        Assert.NotEqual(clock, Match.Game.matchController.GetFormattedMatchTime());
+        Assert.Contains("screen: MAIN_SCREEN", player.Do("tap btPause", "wait 0.5", "tap btMainMenu", "wait 5", "show"));
         Play.NoErrors();
     }
 
