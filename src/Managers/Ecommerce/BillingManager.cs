@@ -7,7 +7,10 @@ public class BillingManager : Singleton<BillingManager>, IManager
     public IAPStore iapStore;
     public InGameStore ingameStore;
 
-    void Start() { Init(); }
+    void Start()
+    {
+        Init();
+    }
 
     public void Init()
     {
