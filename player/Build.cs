@@ -76,17 +76,23 @@ public static class Build
         return label;
     }
 
-    public static Button Button(string name, Transform parent, UnityAction onClick)
+    // A Button calling ON_CLICK, with its caption "lb..." (a LocalizedText) when KEY is given.
+    public static Button Button(string name, Transform parent, UnityAction onClick, string key = null)
     {
         Button button = Add<Button>(name, parent);
         button.gameObject.AddComponent<Image>();
         button.onClick.AddListener(onClick);
+        if (key != null)
+            LocalizedLabel("lb" + name.Substring(2), button.transform, key);
         return button;
     }
 
-    public static AnimatorController Controller(Animator animator, AnimatorController controller)
+    public static Animator Animator(GameObject target, AnimatorController table, bool unscaled = false)
     {
-        animator.runtimeAnimatorController = controller;
-        return controller;
+        Animator animator = target.AddComponent<Animator>();
+        if (unscaled)
+            animator.updateMode = AnimatorUpdateMode.UnscaledTime;
+        animator.runtimeAnimatorController = table;
+        return animator;
     }
 }

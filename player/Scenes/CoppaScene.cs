@@ -14,9 +14,9 @@ public static partial class Scenes
         PopUp_Coppa popup = coppa.popUpCoppa = GameParts.Popup<PopUp_Coppa>("PopUp_Coppa", canvas);
         Build.LocalizedLabel("lbTitle", popup.transform, "str_coppa_title");
         Build.LocalizedLabel("lbBody", popup.transform, "str_coppa_body");
-        GameParts.Button("btAccept", popup.transform, popup.Yes, "str_coppa_yes");
-        GameParts.Button("btDecline", popup.transform, popup.No, "str_coppa_no");
-        GameParts.Button("btPrivacy", popup.transform, popup.GoToPrivacyPolicy, "str_coppa_privacy");
-        GameParts.Button("btTerms", popup.transform, popup.GoToTerms, "str_coppa_terms");
+        Build.Button("btAccept", popup.transform, popup.Yes, "str_coppa_yes");
+        Build.Button("btDecline", popup.transform, popup.No, "str_coppa_no");
+        Build.Button("btPrivacy", popup.transform, popup.GoToPrivacyPolicy, "str_coppa_privacy");
+        Build.Button("btTerms", popup.transform, popup.GoToTerms, "str_coppa_terms");
     }
 }

@@ -40,7 +40,7 @@ public static partial class Scenes
         tutorial.spTutorialFade = Build.Add<Image>("spTutorialFade", root, false);
         tutorial.spTutorialFade.gameObject.AddComponent<TutorialFade>();
         tutorial.tutorialArrow = Build.Obj("tutorialArrow", root, false);
-        tutorial.tutorialHand = GameParts.Animator(Build.Obj("tutorialHand", root, false), new AnimatorController().State("ANIM_Hand_Drag", 1f, "ANIM_Hand_Drag"), true);
+        tutorial.tutorialHand = Build.Animator(Build.Obj("tutorialHand", root, false), new AnimatorController().State("ANIM_Hand_Drag", 1f, "ANIM_Hand_Drag"), true);
         tutorial.dialogueController = GameParts.Dialogue(root);
         return root.gameObject;
     }

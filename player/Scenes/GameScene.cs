@@ -78,12 +78,12 @@ public static partial class Scenes
         pause.playerConfigModule = playerConfig;
         pause.screensController = screens;
         Build.LocalizedLabel("lbPauseTitle", pause.transform, "str_pause_title");
-        GameParts.Button("btContinue", pause.transform, pause.Continue, "str_pause_resume");
+        Build.Button("btContinue", pause.transform, pause.Continue, "str_pause_resume");
         pause.buttonMute = Build.Button("btMute", pause.transform, pause.Mute).gameObject.AddComponent<ButtonMute>();
         pause.buttonMute.disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
         pause.buttonMute.spIcon = Build.Add<Image>("spIcon", pause.buttonMute.transform);
         pause.buttonMute.lbVolume = Build.Label("lbVolume", pause.buttonMute.transform);
-        GameParts.Button("btMainMenu", pause.transform, pause.GoToMainMenu, "str_pause_quit");
+        Build.Button("btMainMenu", pause.transform, pause.GoToMainMenu, "str_pause_quit");
 
         BuildField(game, match, clash, energy, clashUI, feedback);
         BuildIntro(game, gameplayScreen.gameObject);
@@ -94,8 +94,8 @@ public static partial class Scenes
         PopUp_Downgrade downgrade = Build.Add<PopUp_Downgrade>("PopUp_Downgrade", downgradeCanvas, false);
         downgrade.playerConfig = playerConfig;
         Build.LocalizedLabel("lbDowngradeBody", downgrade.transform, "str_downgrade_body");
-        GameParts.Button("btLowerGraphics", downgrade.transform, downgrade.ReduceResolution, "str_downgrade_yes");
-        GameParts.Button("btKeepGraphics", downgrade.transform, downgrade.Close, "str_downgrade_no");
+        Build.Button("btLowerGraphics", downgrade.transform, downgrade.ReduceResolution, "str_downgrade_yes");
+        Build.Button("btKeepGraphics", downgrade.transform, downgrade.Close, "str_downgrade_no");
         Build.Add<TutorialFPSChecker>("TutorialFPSChecker").popupDowngrade = downgrade;
     }
 
@@ -111,7 +111,7 @@ public static partial class Scenes
         intro.touchZone.GetComponent<TouchZoneIntroGameplay>().introGameplayController = intro;
         GameObject referee = Build.Obj("introAnimation", canvas);
         referee.AddComponent<IntroAnimation>();
-        intro.introGampelayAnimator = GameParts.Animator(referee, new AnimatorController()
+        intro.introGampelayAnimator = Build.Animator(referee, new AnimatorController()
             .State("ANIM_Referee_IntroA", 1f, "ANIM_Referee_IntroA")
             .State("ANIM_Referee_IntroB", 1.5f, null, "SFX_Whistle")
             .Trigger("START_MATCH", "ANIM_Referee_IntroB")
@@ -186,13 +186,13 @@ public static partial class Scenes
         }
 
         Transform fg = foreground.transform;
-        Button x2 = GameParts.Button("btWatchX2", fg, results.CoinsX2, "str_result_x2");
+        Button x2 = Build.Button("btWatchX2", fg, results.CoinsX2, "str_result_x2");
         results.x2ButtonAnimator = GameParts.OneShot(x2.gameObject, "SHOW", "CoinsCountX2_Show");
         results.coinsX2Button = x2.GetComponent<CanvasGroup>();
         results.lbCoinsX2 = Build.Label("lbCoinsX2", x2.transform);
         GameObject buttons = Build.Obj("buttonsSection", fg);
         results.buttonsSection = GameParts.OneShot(buttons, "SHOW", "ButtonsSection_Show");
-        results.btNextMatch = GameParts.Button("btNextMatch", buttons.transform, results.NextMatch, "str_result_next_match").gameObject;
-        GameParts.Button("btResultsMainMenu", buttons.transform, results.GoToMainMenu, "str_result_main_menu");
+        results.btNextMatch = Build.Button("btNextMatch", buttons.transform, results.NextMatch, "str_result_next_match").gameObject;
+        Build.Button("btResultsMainMenu", buttons.transform, results.GoToMainMenu, "str_result_main_menu");
     }
 }

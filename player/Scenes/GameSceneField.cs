@@ -136,7 +136,7 @@ public static partial class Scenes
                 {
                     Coin coin = group.coins[c] = Build.Add<Coin>("coin" + c, group.transform);
                     coin.transform.localPosition = new Vector3(0f, 0f, c);
-                    coin.coinAnimator = GameParts.Animator(coin.gameObject, coinSpin);
+                    coin.coinAnimator = Build.Animator(coin.gameObject, coinSpin);
                     GameParts.Boxes(coin.gameObject, new Vector3(0f, -2f, 0f), new Vector3(0.6f, 0.5f, 0.5f));
                 }
             }

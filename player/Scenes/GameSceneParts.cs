@@ -52,7 +52,7 @@ public static class GameParts
     static Animator FadingAnimator(GameObject target, AnimatorController table)
     {
         target.AddComponent<CanvasGroup>().alpha = 0f;
-        return Animator(target, table, true);
+        return Build.Animator(target, table, true);
     }
 
     // GenericPopup: SHOW / HIDE, and the ANIM_HidePopup state it waits for.
@@ -130,15 +130,6 @@ public static class GameParts
         }
     }
 
-    public static Animator Animator(GameObject target, AnimatorController table, bool unscaled = false)
-    {
-        Animator animator = target.AddComponent<Animator>();
-        if (unscaled)
-            animator.updateMode = AnimatorUpdateMode.UnscaledTime;
-        Build.Controller(animator, table);
-        return animator;
-    }
-
     // A results section: hidden Idle -> trigger -> state (stays, normalizedTime past 1); SKIP jumps to the end, shown.
     public static Animator OneShot(GameObject target, string trigger, string state, float length = 0.5f) => FadingAnimator(target, new AnimatorController()
         .State("Idle", 0f).State(state, length).State("Skipped", 0f).Trigger(trigger, state).Trigger("SKIP", "Skipped")
@@ -153,13 +144,6 @@ public static class GameParts
         screen.canvasGroup.blocksRaycasts = screen.canvasGroup.interactable = visible;
         screen.fadeUI = screen.gameObject.AddComponent<FadeUI>();
         return screen;
-    }
-
-    public static Button Button(string name, Transform parent, UnityEngine.Events.UnityAction onClick, string key)
-    {
-        Button button = Build.Button(name, parent, onClick);
-        Build.LocalizedLabel("lb" + name.Substring(2), button.transform, key);
-        return button;
     }
 
     // A cinematic shot; `duration` 0 stays until the next sequence (the clash shot).

@@ -20,8 +20,8 @@ public static partial class Scenes
             Transform canvas = GameParts.Canvas("TutorialCanvas", tutorial.transform);
             tutorial.dialogueController = GameParts.Dialogue(canvas);
             AnimatorController point = new AnimatorController().State("ANIM_Hand", 1f, "ANIM_Hand");
-            tutorial.openBoosterHand = MenuParts.Animator(Build.Obj("openBoosterHand", canvas, false), point);
-            tutorial.getTicketHand = MenuParts.Animator(Build.Obj("getTicketHand", canvas, false), point);
+            tutorial.openBoosterHand = Build.Animator(Build.Obj("openBoosterHand", canvas, false), point);
+            tutorial.getTicketHand = Build.Animator(Build.Obj("getTicketHand", canvas, false), point);
             return tutorial.gameObject;
         });
 

@@ -59,7 +59,7 @@ public static partial class Scenes
         topbar.cardsProgressionModule = menu.cardsProgression;
         topbar.menuController = menu;
         topbar.lbHC = Build.Label("lbHC", topbar.transform);
-        Button packs = MenuParts.Button("btTopbarPacks", topbar.transform, menu.GoToOpenPacksDirectly);
+        Button packs = Build.Button("btTopbarPacks", topbar.transform, menu.GoToOpenPacksDirectly);
         topbar.lbPacksQuantity = Build.Label("lbPacksQuantity", packs.transform);
         topbar.animatedCurrency = Build.Add<AnimatedCounterUI>("animatedCurrency", topbar.transform);
         topbar.animatedCurrency.lbCounter = topbar.lbHC;
@@ -84,7 +84,7 @@ public static partial class Scenes
         for (int i = 0; i < coins.coins.Length; i++)
         {
             SingleCoinReward coin = coins.coins[i] = Build.Add<SingleCoinReward>("coin" + i, coins.transform, false);
-            Build.Controller(coin.coinAnimator = coin.gameObject.AddComponent<Animator>(), spin);
+            coin.coinAnimator = Build.Animator(coin.gameObject, spin);
         }
     }
 
@@ -108,7 +108,7 @@ public static partial class Scenes
         };
         Dictionary<string, Transform> bt = new Dictionary<string, Transform>();
         foreach (var b in buttons)
-            bt[b.name] = MenuParts.Button(b.name, main.transform, b.action, b.key).transform;
+            bt[b.name] = Build.Button(b.name, main.transform, b.action, b.key).transform;
         main.btShop = bt["btGoToStore"];
         main.btOpenBoosters = bt["btGoToOpenPacks"];
         menu.btGoToDebug = bt["btGoToDebug"].gameObject;
@@ -149,10 +149,10 @@ public static partial class Scenes
         rewards.spCoinsPrize = Build.Add<Image>("spCoinsPrize", rewards.content.transform);
         rewards.fade = Build.Add<Image>("fade", rewards.transform).gameObject.AddComponent<FadeUI>();
         rewards.accumulatedButtons = Build.Obj("accumulatedButtons", rewards.content.transform);
-        MenuParts.Button("btClaim", rewards.accumulatedButtons.transform, rewards.Claim, "str_popup_claim");
+        Build.Button("btClaim", rewards.accumulatedButtons.transform, rewards.Claim, "str_popup_claim");
         rewards.dailyRewardButtons = Build.Obj("dailyRewardButtons", rewards.content.transform, false);
-        MenuParts.Button("btClaim", rewards.dailyRewardButtons.transform, rewards.Claim, "str_popup_claim");
-        MenuParts.Button("btClaimX2", rewards.dailyRewardButtons.transform, rewards.ClaimX2, "str_result_x2");
+        Build.Button("btClaim", rewards.dailyRewardButtons.transform, rewards.Claim, "str_popup_claim");
+        Build.Button("btClaimX2", rewards.dailyRewardButtons.transform, rewards.ClaimX2, "str_result_x2");
 
         PopUp_UniqueCardAchieved unique = menu.popupUniqueCardAchieved = GameParts.Popup<PopUp_UniqueCardAchieved>("popupUniqueCardAchieved", popups);
         unique.cardsProgression = menu.cardsProgression;
@@ -160,7 +160,7 @@ public static partial class Scenes
         unique.lbTitle = Build.Label("lbUniqueTitle", unique.transform);
         unique.lbBody = Build.Label("lbUniqueBody", unique.transform);
         unique.cardInfo = MenuParts.CardInfo("cardInfo", "lbUniqueCard", unique.transform);
-        MenuParts.Button("btClaimCard", unique.transform, unique.Claim, "str_popup_claim");
+        Build.Button("btClaimCard", unique.transform, unique.Claim, "str_popup_claim");
     }
 }
 
@@ -195,15 +195,6 @@ public static class MenuParts
         if (menu.screens.Count > 1)
             Back("btBack" + name, g.transform);
         return screen;
-    }
-
-    // A Button calling ACTION, with its caption "lb..." (a LocalizedText) when KEY is given.
-    public static Button Button(string name, Transform parent, UnityAction action, string key = null)
-    {
-        Button button = Build.Button(name, parent, action);
-        if (key != null)
-            Build.LocalizedLabel("lb" + name.Substring(2), button.transform, key);
-        return button;
     }
 
     // The UI back button: Backbutton's top action on release.
@@ -255,12 +246,5 @@ public static class MenuParts
         info.spCardImage = Build.Add<Image>("spCardImage", info.transform);
         info.cardText = CardText("cardText", prefix, info.transform);
         return info;
-    }
-
-    public static Animator Animator(GameObject g, AnimatorController table)
-    {
-        Animator animator = g.AddComponent<Animator>();
-        Build.Controller(animator, table);
-        return animator;
     }
 }

@@ -58,7 +58,7 @@ public static partial class Scenes
         popup.cam = Build.Add<Camera>("openPackCam", popup.transform, false);
         popup.alphaCurveBackFace = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
         popup.alphaCurveFrontFace = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
-        popup.animator = MenuParts.Animator(popup.gameObject, new AnimatorController().State("Idle", 0f).State("ShowCards", 0.5f)
+        popup.animator = Build.Animator(popup.gameObject, new AnimatorController().State("Idle", 0f).State("ShowCards", 0.5f)
             .State("ShowCardsNoBooster", 0.5f).Trigger("SHOW_CARDS", "ShowCards").Trigger("SHOW_CARDS_NO_BOOSTER", "ShowCardsNoBooster"));
         popup.booster = Build.Obj("booster", popup.transform);
         popup.boosterOpened = Build.Obj("boosterOpened", popup.transform);
@@ -69,7 +69,7 @@ public static partial class Scenes
 
         UI_FlippingCards ui = popup.uiFlippingCards = Build.Add<UI_FlippingCards>("uiFlippingCards", popup.transform, false);
         ui.openPackScreen = popup;
-        ui.btDone = MenuParts.Button("btDone", ui.transform, ui.BackToMenu, "str_popup_ok").gameObject;
+        ui.btDone = Build.Button("btDone", ui.transform, ui.BackToMenu, "str_popup_ok").gameObject;
         ui.btDone.SetActive(false);
         return popup;
     }
@@ -97,7 +97,7 @@ public static partial class Scenes
         album.showPageTimer.timer = 0.3f;
         album.cardsDatabase = screen.cardsDatabase;
         album.cardsProgression = screen.cardsProgression;
-        album.pageAnimator = MenuParts.Animator(Build.Obj("pageAnimator", album.transform),
+        album.pageAnimator = Build.Animator(Build.Obj("pageAnimator", album.transform),
             new AnimatorController().State("Idle", 0f).State(Album.TURN_PAGE_STATE, 0.4f, "Idle"));
         screen.albumGrid = Build.Add<GridLayoutGroup>("albumGrid", album.transform);
         album.albumEntries = new AlbumEntryUI[6];
@@ -119,8 +119,8 @@ public static partial class Scenes
             album.fxEntries[i] = Build.Obj("fxEntry", entry.transform, false);
             screen.albumEntries.Add(entry);
         }
-        screen.btPreviousPage = MenuParts.Button("btPreviousPage", screen.transform, screen.PreviousPage).gameObject;
-        screen.btNextPage = MenuParts.Button("btNextPage", screen.transform, screen.NextPage).gameObject;
+        screen.btPreviousPage = Build.Button("btPreviousPage", screen.transform, screen.PreviousPage).gameObject;
+        screen.btNextPage = Build.Button("btNextPage", screen.transform, screen.NextPage).gameObject;
         album.nextPageExclamation = MenuParts.Exclamation("exNextPage", screen.btNextPage.transform);
         CardDetails details = album.cardDetails = Build.Add<CardDetails>("cardDetails", screen.transform, false);
         details.gameObject.AddComponent<Image>();

@@ -9,15 +9,15 @@ public static partial class Scenes
     {
         Screen_Settings screen = MenuParts.Screen<Screen_Settings>("Settings", "str_settings_title");
         screen.playerConfig = GameParts.PlayerConfig;
-        Button language = MenuParts.Button("btLanguage", screen.transform, screen.NextLanguage);
+        Button language = Build.Button("btLanguage", screen.transform, screen.NextLanguage);
         Build.LocalizedLabel("lbLanguageTitle", language.transform, "str_setting_language");
         screen.languageButtonUI = language.gameObject.AddComponent<LanguageButtonUI>();
         screen.languageButtonUI.lbLanguage = Build.Label("lbLanguage", language.transform);
-        Button graphics = MenuParts.Button("btGraphics", screen.transform, screen.LowHighGraphics);
+        Button graphics = Build.Button("btGraphics", screen.transform, screen.LowHighGraphics);
         screen.lbLowGraphics = Build.Label("lbLowGraphics", graphics.transform);
         screen.spLowGraphics = Build.Add<Image>("spLowGraphics", graphics.transform);
         screen.spHighGraphics = Build.Add<Image>("spHighGraphics", graphics.transform);
-        Button mute = MenuParts.Button("btMute", screen.transform, screen.SetMute);
+        Button mute = Build.Button("btMute", screen.transform, screen.SetMute);
         screen.buttonMute = mute.gameObject.AddComponent<ButtonMute>();
         screen.buttonMute.disabledColor = new Color(0.4f, 0.4f, 0.4f);
         screen.buttonMute.spIcon = Build.Add<Image>("spIcon", mute.transform);

@@ -61,7 +61,7 @@ public static partial class Scenes
         OpenBoostersZone boosters = store.openBoostersZone = Build.Add<OpenBoostersZone>("openBoostersZone", store.transform);
         boosters.cardsProgressionModule = menu.cardsProgression;
         boosters.screenStore = store;
-        boosters.amountAnimator = MenuParts.Animator(Build.Obj("boostersAmountAnimator", store.spFade.transform), AmountTable());
+        boosters.amountAnimator = Build.Animator(Build.Obj("boostersAmountAnimator", store.spFade.transform), AmountTable());
         boosters.lbAmount = Build.Label("lbOpenBoostersAmount", boosters.amountAnimator.transform);
         AnimatorController boosterTable = PurchaseTable(true);
         boosters.animationsOpenBoosters = new[]
@@ -75,7 +75,7 @@ public static partial class Scenes
         coins.playerEconomyModule = menu.playerEconomy;
         coins.coinsRewardAnimation = MenuParts.coins;
         coins.screenStore = store;
-        coins.amountAnimator = MenuParts.Animator(Build.Obj("coinsAmountAnimator", store.spFade.transform), AmountTable());
+        coins.amountAnimator = Build.Animator(Build.Obj("coinsAmountAnimator", store.spFade.transform), AmountTable());
         coins.lbAmount = Build.Label("lbCoinsPackAmount", coins.amountAnimator.transform);
         AnimatorController coinsTable = PurchaseTable(false);
         coins.animationsPurchases = new[]
@@ -93,13 +93,13 @@ public static partial class Scenes
         confirm.lbProductName = Build.Label("lbProductName", confirm.transform);
         confirm.spProductImage = Build.Add<Image>("spProductImage", confirm.transform);
         confirm.priceElement = Price("Confirm", confirm.transform);
-        MenuParts.Button("btBuy", confirm.transform, confirm.BuyProduct, "str_store_buy");
-        MenuParts.Button("btCancel", confirm.transform, confirm.CloseButton, "str_popup_close");
+        Build.Button("btBuy", confirm.transform, confirm.BuyProduct, "str_store_buy");
+        Build.Button("btCancel", confirm.transform, confirm.CloseButton, "str_popup_close");
 
         PopUp_NotEnoughMoney noMoney = store.popupNotEnoughMoney = GameParts.Popup<PopUp_NotEnoughMoney>("popupNotEnoughMoney", store.transform);
         noMoney.screenStore = store;
         Build.LocalizedLabel("lbNotEnoughMoney", noMoney.transform, "str_store_not_enough_money");
-        MenuParts.Button("btGetCoins", noMoney.transform, noMoney.GoToStore, "str_store_get_coins");
+        Build.Button("btGetCoins", noMoney.transform, noMoney.GoToStore, "str_store_get_coins");
         MenuParts.Back("btCloseNoMoney", noMoney.transform);
         return store;
     }
@@ -118,7 +118,7 @@ public static partial class Scenes
     static AnimOpenPurchaseZone PurchaseZone(string name, Transform parent, int numBoosters, AnimatorController table, params string[] products)
     {
         PurchaseAnimator animator = Build.Add<PurchaseAnimator>(name, parent, false);
-        animator.animator = MenuParts.Animator(animator.gameObject, table);
+        animator.animator = Build.Animator(animator.gameObject, table);
         return new AnimOpenPurchaseZone
         {
             products = Array.ConvertAll(products, p => Build.Asset<StoreProduct>("Store/" + p)),

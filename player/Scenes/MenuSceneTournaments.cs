@@ -35,11 +35,11 @@ public static partial class Scenes
             list.tournamentsVisualConfigurations.Add(Build.Asset<TournamentVisualConfig>(config + tournaments[i].visualConfigurationName));
             TournamentElementUI element = list.tournamentElements[i] = Build.Add<TournamentElementUI>("tournament" + n, scroll.content);
             element.transform.localPosition = new Vector3(0f, -6f * i, 0f);
-            element.btSelectTournament = MenuParts.Button("btTournament" + n, element.transform, element.OpenTournament).GetComponent<Image>();
+            element.btSelectTournament = Build.Button("btTournament" + n, element.transform, element.OpenTournament).GetComponent<Image>();
             element.lbTournamentTitle = Build.Label("lbTournamentTitle" + n, element.transform);
             element.spTournamentImage = Build.Add<Image>("spTournamentImage", element.transform);
             element.lbCompleted = Build.LocalizedLabel("lbCompleted" + n, element.transform, "str_completed");
-            element.lockedAnimator = MenuParts.Animator(element.gameObject, new AnimatorController()
+            element.lockedAnimator = Build.Animator(element.gameObject, new AnimatorController()
                 .State("ANIM_Locked", 0f).State("ANIM_Unlock", 0.5f).Trigger("UNLOCK", "ANIM_Unlock").Trigger("SKIP", "ANIM_Unlock"));
 
             // Locked: the cards to collect, each ticked ("...Owned" shown) once owned.
@@ -86,6 +86,6 @@ public static partial class Scenes
         details.tournamentCompletedReward = Build.Obj("tournamentCompletedReward", details.transform);
         Build.LocalizedLabel("lbCompletedRewardTitle", details.tournamentCompletedReward.transform, "str_tournament_completed_reward");
         details.tournamentCompletedNextMatchRewardUI = MenuParts.NextReward("Completed", details.tournamentCompletedReward.transform);
-        MenuParts.Button("btPlay", details.transform, details.StartMatch, "str_tournament_play");
+        Build.Button("btPlay", details.transform, details.StartMatch, "str_tournament_play");
     }
 }
