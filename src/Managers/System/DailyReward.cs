@@ -20,11 +20,6 @@ public class DailyReward
 
     public float GetInitialTimerInSeconds()
     {
-        switch (timeUnit)
-        {
-            case TimeUnit.MINUTES: return timer * 60f;
-            case TimeUnit.HOURS: return timer * 3600f;
-            default: return timer;
-        }
+        return timer * RealTimeTimer.GetUnitSeconds(timeUnit);
     }
 }

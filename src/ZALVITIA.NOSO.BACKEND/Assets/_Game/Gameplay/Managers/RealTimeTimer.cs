@@ -34,7 +34,7 @@ public class RealTimeTimer
         if (timeReached)
             return;
 
-        currentTimer -= deltaTime / GetUnitSeconds();
+        currentTimer -= deltaTime / GetUnitSeconds(timeUnit);
         if (currentTimer <= 0f)
         {
             if (loop)
@@ -77,7 +77,7 @@ public class RealTimeTimer
         return timer > 0f ? currentTimer / timer : 0f;
     }
 
-    private float GetUnitSeconds()
+    public static float GetUnitSeconds(TimeUnit timeUnit)
     {
         switch (timeUnit)
         {
