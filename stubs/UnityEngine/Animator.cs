@@ -56,7 +56,6 @@ namespace UnityEngine
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class Animator : Behaviour
@@ -69,7 +68,6 @@ namespace UnityEngine
         readonly HashSet<int> triggers = new HashSet<int>();
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
 
-        public float speed { get; set; } = 1;
         public AnimatorUpdateMode updateMode { get => m_UpdateMode; set => m_UpdateMode = value; }
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -122,11 +120,6 @@ namespace UnityEngine
 
         void Enter(AnimatorController.StateDef s)
         {
-            if (state != null)
-            {
-                var info = GetCurrentAnimatorStateInfo(0);
-                foreach (var b in state.behaviours) Engine.Guard(() => b.OnStateExit(this, info, 0));
-            }
             state = s; time = 0; ended = false;
             var enter = GetCurrentAnimatorStateInfo(0);
             foreach (var b in s.behaviours) Engine.Guard(() => b.OnStateEnter(this, enter, 0));
@@ -137,7 +130,7 @@ namespace UnityEngine
             var table = Table;
             if (table == null || table.states.Count == 0) return;
             if (state == null) Enter(table.states[0]);
-            time += dt * speed;
+            time += dt;
             for (int guard = 0; guard < 16 && isOn && state != null; guard++)
             {
                 var t = table.transitions.Find(x => triggers.Contains(x.trigger) && (x.from == null || x.from == state.name));

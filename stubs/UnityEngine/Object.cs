@@ -91,7 +91,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, SceneData scene, Dictionary<object, object> map)
         {
-            var g = new GameObject(src.name, scene) { m_Active = src.m_Active, layer = src.layer };
+            var g = new GameObject(src.name, scene) { m_Active = src.m_Active };
             map[src] = g;
             foreach (var c in src.components)
             {
@@ -183,7 +183,6 @@ namespace UnityEngine
         internal SceneData sceneData;
         internal Transform m_Transform;
         internal bool m_Active = true;
-        public int layer;
 
         public GameObject(string name, params Type[] components)
         {

@@ -96,11 +96,6 @@ namespace UnityEngine
         static void Set(string key, object value)
         {
             Prefs[key] = value;
-            Save();
-        }
-
-        public static void Save()
-        {
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             var o = new Dictionary<string, Dictionary<string, object>>
             {

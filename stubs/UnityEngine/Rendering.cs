@@ -27,7 +27,6 @@ namespace UnityEngine
     {
         [SerializeField] Material m_Material;
         bool instanced;
-        public Material sharedMaterial { get => m_Material; set { m_Material = value; instanced = false; } }
         public Material material
         {
             get
@@ -35,7 +34,7 @@ namespace UnityEngine
                 if (!instanced) { m_Material = m_Material != null ? new Material(m_Material) : new Material((Shader)null); instanced = true; }
                 return m_Material;
             }
-            set => sharedMaterial = value;
+            set { m_Material = value; instanced = false; }
         }
     }
 

@@ -9,14 +9,12 @@ namespace UnityEngine
         public bool isDone { get; private set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
 
         internal virtual void Advance() => Complete();
         internal void Complete()
         {
             isDone = true;
             progress = 1;
-            completed?.Invoke(this);
         }
     }
 }

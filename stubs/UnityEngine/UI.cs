@@ -49,12 +49,10 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left }
         public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public InputButton button { get; set; }
     }
 
     public static class ExecuteEvents
@@ -103,11 +101,10 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         [SerializeField] float m_Alpha = 1;
-        [SerializeField] bool m_Interactable = true, m_BlocksRaycasts = true, m_IgnoreParentGroups;
+        [SerializeField] bool m_Interactable = true, m_BlocksRaycasts = true;
         public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
-        public bool ignoreParentGroups { get => m_IgnoreParentGroups; set => m_IgnoreParentGroups = value; }
     }
 
 }
@@ -148,10 +145,7 @@ namespace UnityEngine.UI
             if (!m_Interactable) return false;
             for (var t = transform; t != null; t = t.parent)
                 foreach (var g in t.GetComponents<CanvasGroup>())
-                {
                     if (g.enabled && !g.interactable) return false;
-                    if (g.ignoreParentGroups) return true;
-                }
             return true;
         }
 
@@ -167,7 +161,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
+            if (!IsActive() || !IsInteractable()) return;
             m_OnClick.Invoke();
         }
     }
