@@ -15,6 +15,9 @@ public static class Build
         typeof(GraphicRaycaster), typeof(Canvas), typeof(Button), typeof(AudioSource)
     };
 
+    // The canvases' reference resolution: a panel this size covers the whole screen.
+    public static readonly Vector2 CANVAS_SIZE = new Vector2(1080f, 1920f);
+
     public static GameObject Obj(string name, Transform parent = null, bool active = true)
     {
         GameObject gameObject = new GameObject(name);
@@ -58,6 +61,15 @@ public static class Build
             }
         }
         return component;
+    }
+
+    // A full-screen image that takes the pointer from what is drawn before it.
+    public static GameObject Panel(string name, Transform parent, bool active = true)
+    {
+        GameObject panel = Obj(name, parent, active);
+        panel.AddComponent<RectTransform>().sizeDelta = CANVAS_SIZE;
+        panel.AddComponent<Image>();
+        return panel;
     }
 
     public static Text Label(string name, Transform parent, string text = "")

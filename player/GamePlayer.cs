@@ -70,8 +70,9 @@ public class GamePlayer
         GameObject target = Find(name);
         if (target == null)
             return "tap " + name + ": no active object of that name\n";
-        if (Blocked(target))
-            return "tap " + name + ": blocked\n";
+        string missed = Missed(target);
+        if (missed != null)
+            return "tap " + name + ": " + missed + "\n";
 
         PointerEventData data = new PointerEventData(null);
         data.position = new Vector2(Screen.width / 2f, Screen.height / 2f);
@@ -90,8 +91,9 @@ public class GamePlayer
         GameObject target = Find(name);
         if (target == null)
             return "drag " + name + ": no active object of that name\n";
-        if (Blocked(target))
-            return "drag " + name + ": blocked\n";
+        string missed = Missed(target);
+        if (missed != null)
+            return "drag " + name + ": " + missed + "\n";
 
         PointerEventData data = new PointerEventData(null);
         Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
@@ -179,6 +181,70 @@ public class GamePlayer
                 return false;
         }
         return true;
+    }
+
+    // Why a pointer on the target would not reach it, as a device's raycast: null when it is hit.
+    private static string Missed(GameObject target)
+    {
+        if (Blocked(target))
+            return "blocked";
+        if (!OnScreen(target, CurrentScreen()))
+            return "not on screen";
+        if (!Filmed(target))
+            return "no active camera shows it";
+        Graphic[] graphics = target.GetComponents<Graphic>();
+        if (graphics.Length > 0 && !graphics.Any(g => g.enabled && g.raycastTarget))
+            return "not a raycast target";
+        GameObject panel = PanelOver(target);
+        return panel == null ? null : "under " + panel.name;
+    }
+
+    private static bool OnScreen(GameObject g, AbstractScreen screen)
+    {
+        AbstractScreen owner = g.GetComponentInParent<AbstractScreen>();
+        return screen == null || owner == null || owner == screen;
+    }
+
+    // The camera of an object's rig: the first met on it or beside it, going up its parents.
+    private static bool Filmed(GameObject g)
+    {
+        for (Transform t = g.transform; t != null; t = t.parent)
+        {
+            Camera camera = t.GetComponent<Camera>();
+            foreach (Transform child in t)
+                camera = camera ?? child.GetComponent<Camera>();
+            if (camera != null)
+                return camera.isActiveAndEnabled;
+        }
+        return true;
+    }
+
+    // A full-screen raycast target drawn after the target (later in the hierarchy), outside it.
+    private static GameObject PanelOver(GameObject target)
+    {
+        List<GameObject> order = new List<GameObject>();
+        foreach (GameObject root in Engine.liveObjects)
+            if (root.transform.parent == null)
+                DrawOrder(root.transform, order);
+        AbstractScreen screen = CurrentScreen();
+        foreach (GameObject g in order.Skip(order.IndexOf(target) + 1))
+        {
+            Graphic graphic = g.GetComponent<Graphic>();
+            RectTransform rect = g.transform as RectTransform;
+            if (graphic != null && graphic.enabled && graphic.raycastTarget && rect != null && rect.sizeDelta.x >= Build.CANVAS_SIZE.x
+                && rect.sizeDelta.y >= Build.CANVAS_SIZE.y && !g.transform.IsChildOf(target.transform) && OnScreen(g, screen) && Filmed(g) && !Blocked(g))
+                return g;
+        }
+        return null;
+    }
+
+    private static void DrawOrder(Transform t, List<GameObject> order)
+    {
+        if (!t.gameObject.activeSelf)
+            return;
+        order.Add(t.gameObject);
+        foreach (Transform child in t)
+            DrawOrder(child, order);
     }
 
     private static bool Blocked(GameObject g)

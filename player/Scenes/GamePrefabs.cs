@@ -37,7 +37,7 @@ public static partial class Scenes
         tutorial.tutorialDialogueEntries = new TutorialDialogueGameplay[5];
         for (int i = 0; i < tutorial.tutorialDialogueEntries.Length; i++)
             tutorial.tutorialDialogueEntries[i] = Build.Asset<TutorialDialogueGameplay>("Dialogues/GameplayTutorial" + (i + 1));
-        tutorial.spTutorialFade = Build.Add<Image>("spTutorialFade", root, false);
+        tutorial.spTutorialFade = Build.Panel("spTutorialFade", root, false).GetComponent<Image>();
         tutorial.spTutorialFade.gameObject.AddComponent<TutorialFade>();
         tutorial.tutorialArrow = Build.Obj("tutorialArrow", root, false);
         tutorial.tutorialHand = Build.Animator(Build.Obj("tutorialHand", root, false), new AnimatorController().State("ANIM_Hand_Drag", 1f, "ANIM_Hand_Drag"), true);

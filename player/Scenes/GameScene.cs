@@ -77,6 +77,7 @@ public static partial class Scenes
         screens.pauseScreen = pause;
         pause.playerConfigModule = playerConfig;
         pause.screensController = screens;
+        Build.Panel("pauseBackground", pause.transform);
         Build.LocalizedLabel("lbPauseTitle", pause.transform, "str_pause_title");
         Build.Button("btContinue", pause.transform, pause.Continue, "str_pause_resume");
         pause.buttonMute = Build.Button("btMute", pause.transform, pause.Mute).gameObject.AddComponent<ButtonMute>();

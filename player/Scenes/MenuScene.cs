@@ -97,7 +97,6 @@ public static partial class Scenes
         main.playerEconomy = menu.playerEconomy;
         main.playerConfig = menu.playerConfig;
         main.lbCardsProgression = Build.Label("lbCardsProgression", main.transform);
-        main.screenButtonFade = Build.Obj("screenButtonFade", main.transform, false);
 
         // The main screen's buttons, each to its screen, with their "new" marks.
         (string name, string key, UnityAction action)[] buttons =
@@ -125,6 +124,7 @@ public static partial class Scenes
         machine.lbTimeLeft = Build.Label("lbTimeLeft", machine.transform);
         machine.readyToClaim = Build.Obj("readyToClaim", machine.transform, false);
         Build.LocalizedLabel("lbReadyToClaim", machine.readyToClaim.transform, "str_daily_reward_claim");
+        main.screenButtonFade = Build.Panel("screenButtonFade", main.transform, false);
         return main;
     }
 

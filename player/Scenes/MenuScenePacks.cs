@@ -8,7 +8,7 @@ public static partial class Scenes
     {
         Screen_OpenPack screen = MenuParts.Screen<Screen_OpenPack>("OpenBoosters", "str_boosters_title");
         screen.openPacksBackButton = screen.transform.Find("btBackOpenBoosters");
-        screen.openPacksFade = Build.Obj("openPacksFade", screen.transform, false);
+        screen.openPacksFade = Build.Panel("openPacksFade", screen.transform, false);
         PacksInfoUI info = screen.boostersInfoUI = Build.Add<PacksInfoUI>("boostersInfo", screen.transform);
         info.cardsProgression = MenuParts.CardsProgression;
         info.lbAmountPackages = Build.Label("lbAmountPackages", info.transform);

@@ -13,7 +13,6 @@ public static partial class Scenes
         store.playerConfig = menu.playerConfig;
         store.capsStorePosition = store.endCapsStorePosition = new Vector3(0f, 5f, 0f);
         store.spFade = Build.Obj("spFade", store.transform, false);
-        store.buyBoostersFade = Build.Obj("buyBoostersFade", store.transform, false);
         store.btStoreBackButton = store.transform.Find("btBackStore");
 
         // The scrolled content: boosters, then coins, then the no-ads zone. Each product's element is "btBuy" + its asset name.
@@ -54,6 +53,7 @@ public static partial class Scenes
         store.buyNoAdsZone = Build.Obj("buyNoAdsZone", content);
         Build.LocalizedLabel("lbStoreNoAds", store.buyNoAdsZone.transform, "str_store_no_ads");
         store.iapvcElements = new[] { boosterElements[0], boosterElements[1], CoinProduct("NoAds", store.buyNoAdsZone.transform) };
+        store.buyBoostersFade = Build.Panel("buyBoostersFade", content, false);
 
         // The purchase animations: "OPEN" on selecting, "PURCHASE" (its end event StartCounterAnimation moves the top
         // bar's counter), "CLOSE" without purchase; the boosters' end state carries SB_OpenBoosterZone, which ends the purchase.

@@ -1,6 +1,8 @@
-// Stand-in for the Heyzap ads SDK: fetched ads are available, Show calls the display listener as the SDK does.
+// Stand-in for the Heyzap ads SDK: fetched ads are available, Show calls the display listener as the SDK does, with
+// the app in the background (paused) while the ad is on screen.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Heyzap
 {
@@ -20,8 +22,10 @@ namespace Heyzap
         {
             Console.WriteLine("Heyzap: showing " + kind + " ad");
             adsShown.Add(kind);
+            Engine.SendApplicationPause(true);
             listener?.Invoke("show", "default");
             listener?.Invoke(result, "default");
+            Engine.SendApplicationPause(false);
         }
     }
 

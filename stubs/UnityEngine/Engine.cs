@@ -23,6 +23,7 @@ namespace UnityEngine
 
         public static List<Exception> errors = new List<Exception>();
         public static bool quitRequested { get; private set; }
+        public static bool paused { get; private set; }
         public static IEnumerable<GameObject> liveObjects => objects.ToArray();
 
         public static void Reset()
@@ -33,11 +34,12 @@ namespace UnityEngine
             contacts.Clear(); suppress = 0; assetDepth = 0; building = null;
             SceneManager.Clear(); Resources.Clear(); PlayerPrefs.Clear(); Time.Clear(); Input.Clear(); Screen.Clear();
             UnityEngine.Analytics.Analytics.events.Clear(); AndroidJavaObject.calls.Clear(); UnityEngine.Purchasing.TestStore.Clear(); UnityEngine.Audio.AudioMixer.shared = null;
-            errors.Clear(); quitRequested = false; quitSent = false;
+            errors.Clear(); quitRequested = paused = false; quitSent = false;
         }
 
         public static void Step(float deltaTime)
         {
+            if (paused) { Time.Sleep(deltaTime); return; }
             Time.Advance(deltaTime);
             Input.BeginFrame();
             foreach (var op in operations.ToArray()) if (!op.isDone) Guard(op.Advance);
@@ -64,6 +66,7 @@ namespace UnityEngine
 
         public static void SendApplicationPause(bool pause)
         {
+            paused = pause;
             foreach (var b in Behaviours<MonoBehaviour>()) if (b.awoken && !b.destroyed) Send(b, "OnApplicationPause", pause);
         }
 

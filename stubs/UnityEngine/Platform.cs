@@ -27,6 +27,8 @@ namespace UnityEngine
             frameCount++;
         }
 
+        internal static void Sleep(float dt) => realtimeSinceStartup += dt;
+
         internal static void Clear()
         {
             deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;

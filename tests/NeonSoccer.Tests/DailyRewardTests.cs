@@ -70,6 +70,15 @@ public class DailyRewardTests
     }
 
     [Fact]
+    public void TimeAwayBetweenPauseAndResumeCountsOnceAlsoAfterARewardedVideo()
+    {
+        GamePlayer player = Play.ReturningPlayer(Play.NewFolder(), data => Shop.DailyRewards(data).PrepareTutorialRewardToClaim());
+        Assert.Contains("lbTimeLeft: 00:04:5", player.Do("tap dailyRewardMachine", "wait 1", "tap btClaimX2", "wait 3", "show"));
+        Assert.Contains("lbTimeLeft: 00:03:5", player.Do("pause", "wait 60", "resume", "show"));
+        Play.NoErrors();
+    }
+
+    [Fact]
     public void PausingSchedulesTheNotificationForTheTimeLeftAndResumingCancelsIt()
     {
         GamePlayer player = Play.ReturningPlayer(Play.NewFolder(), data =>

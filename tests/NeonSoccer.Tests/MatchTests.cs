@@ -96,7 +96,7 @@ public static class Match
     public static GamePlayer Start(int n = 1, Action<DataManager> setup = null)
     {
         GamePlayer player = Play.ReturningPlayer(Play.NewFolder(), setup);
-        player.Do("tap btGoToTournaments", "wait 1", "tap btTournament" + n, "wait 1", "tap btPlay", "wait 6", "tap introTouchZone", "wait 3");
+        player.Do("tap btGoToTournaments", "wait 2", "tap btTournament" + n, "wait 1", "tap btPlay", "wait 6", "tap introTouchZone", "wait 3");
         return player;
     }
 

@@ -120,6 +120,17 @@ public class MenuTests
     }
 
     [Fact]
+    public void ATapOnALockedTournamentDoesNothing()
+    {
+        GamePlayer player = Play.ReturningPlayer(Play.NewFolder());
+        string tapped = player.Do("tap btGoToTournaments", "wait 2", "tap btTournament3", "wait 1", "show");
+        Assert.Contains("lbLocked3", tapped);
+        Assert.DoesNotContain("lbNextMatch", tapped);
+        Assert.Contains("no active object", player.Do("tap btPlay"));
+        Play.NoErrors();
+    }
+
+    [Fact]
     public void ATournamentsDetailsShowItsProgressAndPlayStartsTheNextTimeline()
     {
         GamePlayer player = Play.ReturningPlayer(Play.NewFolder(), d =>

@@ -88,7 +88,7 @@ public class StoreTests
         Assert.DoesNotContain("lbStoreNoAds", store);
         Assert.True(Shop.Logged("purchase_no_ads", "product_id", "iapvc.noads"));
 
-        player.Do("back");
+        player.Do("back", "wait 1");
         Shop.PlayTournament(player);
         Assert.Equal("", player.Do("tap btPause", "wait 1", "tap btMainMenu", "wait 5"));
         Assert.Contains("MAIN_MENU", player.Do("show"));
@@ -113,7 +113,7 @@ public static class Shop
     // From the main menu into the first tournament's match, started.
     public static void PlayTournament(GamePlayer player)
     {
-        string log = player.Do("tap btGoToTournaments", "wait 1", "tap btTournament1", "wait 1", "tap btPlay", "wait 5", "tap introTouchZone", "wait 3");
+        string log = player.Do("tap btGoToTournaments", "wait 2", "tap btTournament1", "wait 1", "tap btPlay", "wait 5", "tap introTouchZone", "wait 3");
         Assert.Equal("", log);
     }
 
