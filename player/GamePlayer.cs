@@ -186,16 +186,17 @@ public class GamePlayer
     // Why a pointer on the target would not reach it, as a device's raycast: null when it is hit.
     private static string Missed(GameObject target)
     {
+        AbstractScreen screen = CurrentScreen();
         if (Blocked(target))
             return "blocked";
-        if (!OnScreen(target, CurrentScreen()))
+        if (!OnScreen(target, screen))
             return "not on screen";
         if (!Filmed(target))
             return "no active camera shows it";
         Graphic[] graphics = target.GetComponents<Graphic>();
         if (graphics.Length > 0 && !graphics.Any(g => g.enabled && g.raycastTarget))
             return "not a raycast target";
-        GameObject panel = PanelOver(target);
+        GameObject panel = PanelOver(target, screen);
         return panel == null ? null : "under " + panel.name;
     }
 
@@ -220,13 +221,12 @@ public class GamePlayer
     }
 
     // A full-screen raycast target drawn after the target (later in the hierarchy), outside it.
-    private static GameObject PanelOver(GameObject target)
+    private static GameObject PanelOver(GameObject target, AbstractScreen screen)
     {
         List<GameObject> order = new List<GameObject>();
         foreach (GameObject root in Engine.liveObjects)
             if (root.transform.parent == null)
                 DrawOrder(root.transform, order);
-        AbstractScreen screen = CurrentScreen();
         foreach (GameObject g in order.Skip(order.IndexOf(target) + 1))
         {
             Graphic graphic = g.GetComponent<Graphic>();

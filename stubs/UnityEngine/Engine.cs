@@ -19,11 +19,10 @@ namespace UnityEngine
         internal static SceneData building;
         static Dictionary<(int, int), (Component a, Component b)> contacts = new Dictionary<(int, int), (Component, Component)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-        static bool quitSent;
+        static bool quitSent, paused;
 
         public static List<Exception> errors = new List<Exception>();
         public static bool quitRequested { get; private set; }
-        public static bool paused { get; private set; }
         public static IEnumerable<GameObject> liveObjects => objects.ToArray();
 
         public static void Reset()
