@@ -36,6 +36,8 @@ public class GamePlayer
     public string Run(string line)
     {
         string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words.Length < (words[0] == "drag" ? 4 : words[0] == "tap" || words[0] == "wait" ? 2 : 1))
+            return "Malformed command: " + line.Trim() + "\n";
         string result;
         switch (words[0])
         {

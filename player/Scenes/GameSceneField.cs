@@ -70,6 +70,7 @@ public static partial class Scenes
         BarrierPool barriers = Pool<BarrierPool>("barriersPool", PoolType.BARRIER);
         barriers.barrierSpeed = ELEMENT_SPEED;
         barriers.initialBarrierPosition = Build.Obj("initialBarrierPosition", barriers.transform).transform;
+        barriers.initialBarrierPosition.localPosition = new Vector3(0f, 0f, SPAWN_Z);
         var barrierKinds = new (Barrier.BarrierType type, Barrier.HolePosition hole, float[] hits)[]
         {
             (Barrier.BarrierType.DOWN_BIG_CENTER, Barrier.HolePosition.DOWN, new[] { -1f, 1f, 1f, 1f }),

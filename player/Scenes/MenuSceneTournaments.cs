@@ -34,7 +34,7 @@ public static partial class Scenes
             string n = (i + 1).ToString();
             list.tournamentsVisualConfigurations.Add(Build.Asset<TournamentVisualConfig>(config + tournaments[i].visualConfigurationName));
             TournamentElementUI element = list.tournamentElements[i] = Build.Add<TournamentElementUI>("tournament" + n, scroll.content);
-            element.transform.localPosition = new Vector3(0f, -6f * i, 0f);
+            element.transform.localPosition = new Vector3(0f, -600f * i, 0f);
             element.btSelectTournament = Build.Button("btTournament" + n, element.transform, element.OpenTournament).GetComponent<Image>();
             element.lbTournamentTitle = Build.Label("lbTournamentTitle" + n, element.transform);
             element.spTournamentImage = Build.Add<Image>("spTournamentImage", element.transform);

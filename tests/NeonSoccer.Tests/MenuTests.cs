@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +111,8 @@ public class MenuTests
         Assert.DoesNotContain("lbLocked2", revealed);
         Assert.Contains("lbLocked3", revealed);
         Assert.True(MenuGame.Tournaments.IsTournamentViewed("tournament_02"));
+        Transform revealedElement = Engine.liveObjects.Single(g => g.name == "tournament2").transform;
+        Assert.Equal(revealedElement.parent.parent.position.y, revealedElement.position.y, 1);   // scrolled to it
         Assert.Contains("lbNextMatchCoins: 80", player.Do("tap btTournament2", "wait 1", "show"));
         player.Do("quit");
 
