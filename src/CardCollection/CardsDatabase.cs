@@ -108,9 +108,9 @@ public class CardsDatabase : ScriptableObject
     {
         NumberedCard result = null;
 
-        for (int i = 0; i < allCards.Length; i++)
+        for (int i = 0; i < numberedCards.Length; i++)
         {
-            NumberedCard nc = (NumberedCard)allCards[i];
+            NumberedCard nc = numberedCards[i];
             if (nc.number == cardNumber)
             {
                 result = numberedCards[i];

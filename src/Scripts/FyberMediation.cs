@@ -40,7 +40,7 @@ public class FyberMediation : MediationService
         {
             FireOnShowingAd();
         }
-        if(adState == AD_STATE_HIDE)
+        if(adState == AD_STATE_HIDE || adState == AD_STATE_FAILED)
         {
             InterstitialClosed();
         }

@@ -64,7 +64,7 @@ public class InternetTimeUtility
 
         IPAddress[] addresses = Dns.GetHostEntry(ntpServer).AddressList;
         IPEndPoint endPoints = new IPEndPoint(addresses[0], 123);
-        Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+        using Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
         socket.ReceiveTimeout = 500;
         socket.SendTimeout = 500;
         socket.Connect(endPoints);

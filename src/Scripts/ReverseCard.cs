@@ -107,7 +107,7 @@ public class ReverseCard : MonoBehaviour
 
     void OnMouseDown()
     {
-        if(!IsFlipped())
+        if(!IsFlipped() && !flippingCard)
         {
             if(isVideoCard)
             {

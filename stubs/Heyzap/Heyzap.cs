@@ -1,5 +1,5 @@
 // Stand-in for the Heyzap ads SDK: fetched ads are available, Show calls the display listener as the SDK does, with
-// the app in the background (paused) while the ad is on screen.
+// the app in the background (paused) while the ad is on screen, or reports "failed" when a test makes shows fail.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,6 +9,7 @@ namespace Heyzap
     public static class HeyzapAds
     {
         public static bool completeRewardedVideos = true;
+        public static bool failShows = false;
         public static readonly List<string> adsShown = new List<string>();
 
         public static void Start(string publisherId, int options)
@@ -20,6 +21,7 @@ namespace Heyzap
 
         internal static void Show(string kind, Action<string, string> listener, string result)
         {
+            if (failShows) { listener?.Invoke("failed", "default"); return; }
             Console.WriteLine("Heyzap: showing " + kind + " ad");
             adsShown.Add(kind);
             Engine.SendApplicationPause(true);

@@ -30,6 +30,20 @@ public class AdsTests
         Assert.Equal("", player.Do("wait 10", "tap skipZone", "wait 1", "tap btResultsMainMenu", "wait 5"));
         Assert.Contains("MAIN_MENU", player.Do("show"));
         Assert.Equal(3, HeyzapAds.adsShown.Count);
+
+        // An ad that the network fails to show lets the match start all the same.
+        player.Do("tap btClaim", "wait 3");
+        Shop.WaitLong(player, 90);
+        try
+        {
+            HeyzapAds.failShows = true;
+            Shop.PlayTournament(player);
+        }
+        finally
+        {
+            HeyzapAds.failShows = false;
+        }
+        Assert.Equal(3, HeyzapAds.adsShown.Count);
         Play.NoErrors();
     }
 

@@ -76,6 +76,11 @@ public class CollectionTests
         string main = player.Do("back", "wait 1", "show");
         Assert.Contains("screen: MAIN_SCREEN", main);
         Assert.DoesNotContain("exNewCards", main);
+
+        // Ten cards, no multiple of a page's six entries: the album the menu builds after a match reaches the part-filled last page.
+        Play.Data.cardsDatabase.numberedCards = Play.Data.cardsDatabase.numberedCards[..10];
+        player.Do("tap btGoToDebug", "wait 1", "tap btTimelineEasy", "wait 5", "tap introTouchZone", "wait 3", "tap btPause", "wait 1", "tap btMainMenu", "wait 5");
+        Assert.Contains("lbEntry3Title: Thunder Kick", player.Do("tap btGoToAlbum", "wait 1", "tap btNextPage", "wait 1", "show"));
         Play.NoErrors();
     }
 }

@@ -84,7 +84,12 @@ public class MenuTests
     [Fact]
     public void CompletingTheAlbumBringsTheUniqueCardPopupWhoseClaimAddsTheCard()
     {
-        GamePlayer player = Play.ReturningPlayer(Play.NewFolder(), d => d.cardsProgressionModule.AddCards(d.cardsDatabase.numberedCards[1..]));
+        // The database may list its cards in any order, the random card first.
+        GamePlayer player = Play.ReturningPlayer(Play.NewFolder(), d =>
+        {
+            d.cardsDatabase.allCards = d.cardsDatabase.allCards.Reverse().ToArray();
+            d.cardsProgressionModule.AddCards(d.cardsDatabase.numberedCards[1..]);
+        });
 
         string popup = player.Do("wait 1", "show");
         Assert.Contains("lbUniqueCardNumber: #00", popup);
@@ -189,6 +194,11 @@ public class MenuTests
         Assert.Contains("lbTimelineHard: Hard", player.Do("tap btGoToDebug", "wait 1", "show"));
         Assert.Contains("scenes: PRE_START, GAME, LOADING", player.Do("tap btTimelineHard", "wait 5", "show"));
         Assert.Equal("Hard", Object.FindObjectOfType<MatchController>().timeline.name);
+
+        // Back in the menu, a goalkeeper button of the same screen starts the first tournament's match.
+        player.Do("tap introTouchZone", "wait 3", "tap btPause", "wait 1", "tap btMainMenu", "wait 5");
+        Object.FindObjectOfType<SelectGoalkeeperScreen>().Portero3();
+        Assert.Contains("scenes: PRE_START, GAME, LOADING", player.Do("wait 5", "show"));
         Play.NoErrors();
     }
 }

@@ -13,6 +13,7 @@ public class SaveTests
         data.playerEconomy.DepositHC(340);
         data.cardsProgressionModule.AddPacks(data.boostersDatabase.GetBoosters(2, "booster_normal"));
         data.cardsProgressionModule.AddCards(MenuGame.Cards("card_04", "card_05", "card_05"));
+        data.playerProgressionModule.GainEXP(500);
         player.Do("tap btGoToSettings", "wait 1", "tap btLanguage", "pause");
 
         player = Play.Start(folder);
@@ -23,6 +24,7 @@ public class SaveTests
         Assert.True(MenuGame.Tournaments.IsTournamentUnlocked("tournament_02"));
         Assert.True(data.playerConfigModule.menuTutorialPassed && data.playerConfigModule.gameTutorialPassed);
         Assert.Equal(Language.es, data.playerConfigModule.selectedLanguage);
+        Assert.Equal(3, data.playerProgressionModule.level);
 
         data.playerEconomy.WithdrawHC(40);
         data.cardsProgressionModule.PopPackage();
@@ -46,6 +48,7 @@ public class SaveTests
         Assert.Contains("COPPA", player.Do("show"));
         Assert.Equal(0, Play.Data.playerEconomy.hc);
         Assert.NotEqual(garbage, File.ReadAllBytes(file));
+        Assert.Equal(garbage, File.ReadAllBytes(file + ".bak"));
 
         File.Delete(file);
         Assert.Contains("COPPA", Play.Start(folder).Do("show"));

@@ -202,8 +202,15 @@ public class DataManager : Singleton<DataManager> {
 
             OverwriteData();
         }
-        catch (System.Exception)
+        catch (FileNotFoundException)
         {
+            SaveData();
+        }
+        catch (System.Exception e)
+        {
+            string destination = System.IO.Path.Combine(Application.persistentDataPath, STATE_FILE_NAME);
+            Debug.LogError(TAG + ": the saved game can't be read, kept as " + STATE_FILE_NAME + ".bak: " + e.Message);
+            System.IO.File.Copy(destination, destination + ".bak", true);
             SaveData();
         }
     }

@@ -151,7 +151,7 @@ public class PopupAccumulatedRewards : GenericPopup
             Singleton<DataManager>.instance.ApplyReward(modifiedReward, doubleReward);
         }
 
-        this.coinsRewardAnimation.RandomBurst(this.smallConfig, this.playerEconomyModule.hc - this.reward.hc, this.playerEconomyModule.hc, OnStartCounter);
+        this.coinsRewardAnimation.RandomBurst(this.smallConfig, this.playerEconomyModule.hc - (doubleReward ? 2 : 1) * this.reward.hc, this.playerEconomyModule.hc, OnStartCounter);
         this.ClaimFinished();
     }
 
@@ -168,7 +168,7 @@ public class PopupAccumulatedRewards : GenericPopup
             Singleton<DataManager>.instance.ApplyReward(modifiedReward, doubleReward);
         }
 
-        this.openBoosterZone.PlayAnimation(1, this.reward.packs.Length);
+        this.openBoosterZone.PlayAnimation(1, (doubleReward ? 2 : 1) * this.reward.packs.Length);
 
         this.ClaimFinished();
     }

@@ -60,7 +60,7 @@ public class Album : MonoBehaviour
 
         CheckAlbumCards();
         
-        numPages = (int)((float)cardsDatabase.numberedCards.Length / (float)albumEntries.Length) - 1;
+        numPages = Mathf.CeilToInt((float)cardsDatabase.numberedCards.Length / (float)albumEntries.Length) - 1;
         currentPage = 0;
         ShowCurrentPage();
     }

@@ -35,6 +35,7 @@ public class SelectGoalkeeperScreen : MonoBehaviour
 	public void Portero3()
 	{
 		selectedTournament = tournaments[0];
+		GoTo2Game();
 	}
 
 	public void Portero4()

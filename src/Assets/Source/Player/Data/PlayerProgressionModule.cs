@@ -40,6 +40,7 @@ public class PlayerProgressionModule : Module
   {
     this.exp += expGained;
     this.CheckExperience();
+    this.FireExperienceGained();
   }
 
   int GetExperienceForNextLevel()
@@ -51,7 +52,7 @@ public class PlayerProgressionModule : Module
 
   void CheckExperience ()
   {
-    if (this.exp >= this.expToNextLevel)
+    while (this.exp >= this.expToNextLevel)
     {
       this.UploadLevel();
     }
