@@ -48,11 +48,12 @@ public class TransitionTo : MonoBehaviour
 
         if (t > 1.0f)
         {
-            if (this.transitionEndCallback != null)
-            {
-                this.transitionEndCallback.Invoke ();
-            }
+            Action transitionEndCallback = this.transitionEndCallback;
             Reset();
+            if (transitionEndCallback != null)
+            {
+                transitionEndCallback.Invoke ();
+            }
         }
     }
 }

@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class CoreRulesTests
@@ -73,5 +75,73 @@ public class CoreRulesTests
         Assert.Equal("950", Converter.GetThousandsFormatted(950));
         Assert.Equal("45:07", Converter.GetFormattedMinutesAndSeconds(2707.9f));
         Assert.Equal("00:00", Converter.GetFormattedMinutesAndSeconds(0f));
+    }
+
+    [Fact]
+    public void TheLoadingScreenCountsEachStepOfASceneChangeAsAnEqualShare()
+    {
+        GamePlayer player = Play.ReturningPlayer(Play.NewFolder());
+        player.Do("tap btGoToTournaments", "wait 2", "tap btTournament1", "wait 1", "tap btPlay");
+        string[] shown = Enumerable.Range(0, 60).Select(i => player.Do("wait 0.0333", "show")).TakeWhile(s => !s.Contains("GAME"))
+            .Select(s => s.Split("lbPercentage: ")[1].Split('\n')[0]).Distinct().ToArray();
+
+        // The previous change's last value while the screen fades in, then: the menu unloaded, the timeline loaded, the match scene loading.
+        Assert.Equal(new[] { "33%", "66%" }, shown.Skip(1).Take(2));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AScrollReleasedInTheFrameOfItsLastDragStaysWhereItWasDragged()
+    {
+        GamePlayer player = Play.ReturningPlayer(Play.NewFolder());
+        player.Do("tap btGoToStore", "wait 2");
+        TouchControllerVelocity scroll = Object.FindObjectOfType<Screen_Store>().scrollController;
+        PointerEventData data = new PointerEventData(null);
+        data.position = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        scroll.OnBeginDrag(data);
+        player.Do("wait 0.1");
+        data.position += new Vector2(0f, 100f);
+        scroll.OnDrag(data);
+        scroll.OnEndDrag(data);
+        Vector3 dragged = scroll.GetContentPosition();
+
+        player.Do("wait 0.5");
+        Assert.NotEqual(Vector3.zero, dragged);
+        Assert.Equal(dragged, scroll.GetContentPosition());
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AQuickPairOfTapsAfterALoneTapIsADoubleTap()
+    {
+        Engine.Reset();
+        TouchController touch = new GameObject("touch").AddComponent<TouchController>();
+        touch.timeBetweenTaps = 0.3f;
+        int doubleTaps = 0;
+        System.Action counted = () => doubleTaps++;
+        TouchController.OnDoubleTap += counted;
+        PointerEventData tap = new PointerEventData(null);
+
+        touch.OnPointerClick(tap);
+        Engine.Step(1f);
+        touch.OnPointerClick(tap);
+        Engine.Step(0.1f);
+        touch.OnPointerClick(tap);
+        TouchController.OnDoubleTap -= counted;
+        Assert.Equal(1, doubleTaps);
+    }
+
+    [Fact]
+    public void ASpriteAnimationGoesOnToTheFirstFrameOfItsNextState()
+    {
+        StatesSpriteAnimation slice = GameParts.States(new GameObject("slice"), "TURNING_ON>LOOPED", "LOOPED");
+        slice.Init();
+        string shown = "";
+        for (int i = 0; i < 4; i++)
+        {
+            slice.UpdateAnimation(0.1f);
+            shown += slice.spriteRenderer.sprite.name + " ";
+        }
+        Assert.Equal("slice_TURNING_ON_1 slice_LOOPED_0 slice_LOOPED_1 slice_LOOPED_0 ", shown);
     }
 }

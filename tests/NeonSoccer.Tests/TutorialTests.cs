@@ -92,15 +92,18 @@ public class TutorialTests
     }
 
     // Tournament 2 (x1.5, 80 coins for its first match) on its Medium timeline: steered to the goalkeeper, every clash won.
+    // The won match's slice flashes green and back: a colour curve peaking halfway and ending at the start colour.
     static GamePlayer WinTheFirstMatchOfTournament2()
     {
-        GamePlayer player = Match.ToTheKeeper(Match.Start(2, data =>
+        GamePlayer player = Match.Start(2, data =>
         {
             Tournament second = data.tournamentsDatabase.tournaments[1];
             data.cardsProgressionModule.AddCards(second.cardsToUnlock);
             data.cardsProgressionModule.tournamentsProgression.TournamentViewed(second);
             data.cardsProgressionModule.tournamentsProgression.SelectNextTimeline(second);
-        }));
+        });
+        Match.Game.matchRestulControllerUI.colorCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+        Match.ToTheKeeper(player);
         Match.Until(player, "lbVictory: Victory!");
         return player;
     }
@@ -117,8 +120,12 @@ public class TutorialTests
         int won = multiplied + 80;
         Assert.Equal(won, Coins(Match.Until(player, "lbResultsMainMenu")));
         Assert.Equal(won, Play.Data.playerEconomy.accumHC);
+        MatchResultControllerUI results = Match.Game.matchRestulControllerUI;
+        Assert.Equal(results.srcColor, results.tournamentProgressUI.progressSlices[0].color);
 
         Assert.Equal(won, Coins(WinTheFirstMatchOfTournament2().Do("tap skipZone", "show")));
+        results = Match.Game.matchRestulControllerUI;
+        Assert.Equal(results.srcColor, results.tournamentProgressUI.progressSlices[0].color);
         Play.NoErrors();
     }
 }

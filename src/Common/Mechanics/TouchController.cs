@@ -87,6 +87,7 @@ public class TouchController : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 				OnDoubleTap();
 			}
 		}
-		currentTaps = 0;
+		currentTaps = delta <= timeBetweenTaps ? 0 : 1;
+		lastClickDoubleTapTime = Time.time;
 	}
 }

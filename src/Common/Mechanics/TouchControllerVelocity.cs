@@ -131,7 +131,7 @@ IBeginDragHandler, IDragHandler, IEndDragHandler {
 		deltaMovement = (screenPoint - lastPoint);
 		deltaMovement.x =  0;
 
-		float speed = Mathf.Abs((deltaMovement * scrollSpeed).y / time);
+		float speed = time > 0f ? Mathf.Abs((deltaMovement * scrollSpeed).y / time) : 0f;
 
 		velocity.y = Mathf.Sign(deltaMovement.y) * speed;
 

@@ -79,7 +79,7 @@ public class AudioSourceController : MonoBehaviour
         fading = true;
         this.fadeTime = fadeTime;
 
-        srcVolume = volume;
+        srcVolume = audioSource.volume;
         dstVolume = 0f;
 
         timer = 0f;
@@ -92,7 +92,7 @@ public class AudioSourceController : MonoBehaviour
         fading = true;
         this.fadeTime = fadeTime;
 
-        srcVolume = volume;
+        srcVolume = audioSource.volume;
         this.dstVolume = dstVolume;
 
         timer = 0f;

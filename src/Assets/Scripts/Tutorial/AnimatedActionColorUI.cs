@@ -30,10 +30,10 @@ public class AnimatedActionColorUI : AnimatedAction
     protected override void _UpdateState(float deltaTime)
     {
         float alpha = currentTimer / animationTime;
-        alpha = animationCurve.Evaluate(alpha);
+        float lerpAlpha = animationCurve.Evaluate(alpha);
         currentTimer += deltaTime;
 
-        Color color = Color.Lerp(srcColor, dstColor, alpha);
+        Color color = Color.Lerp(srcColor, dstColor, lerpAlpha);
 
         graphic.color = color;
    
@@ -47,7 +47,7 @@ public class AnimatedActionColorUI : AnimatedAction
     public override void Skip()
     {
         currentTimer = animationTime;
-        graphic.color = dstColor;
+        graphic.color = Color.Lerp(srcColor, dstColor, animationCurve.Evaluate(1));
         FinishAnimation();
     }
 }

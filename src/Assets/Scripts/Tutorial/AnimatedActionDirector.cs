@@ -73,7 +73,8 @@ public class AnimatedActionDirector
     {
         for(int i = 0; i < actions.Count; ++i)
         {
-            actions[i].Skip();
+            if (!actions[i].IsFinished())
+                actions[i].Skip();
         }
 
         Finish();

@@ -7,6 +7,7 @@ public class CustomButton : Button
 	public override void OnPointerClick(PointerEventData eventData)
 	{
 		base.OnPointerClick(eventData);
-		Singleton<AudioController>.instance.PlayFX(AudioFX.AudioFXType.FX_BUTTON_CLICK, false);
+		if (IsActive() && IsInteractable())
+			Singleton<AudioController>.instance.PlayFX(AudioFX.AudioFXType.FX_BUTTON_CLICK, false);
 	}
 }

@@ -54,7 +54,7 @@ public class SimpleSpriteAnimation : AbstractSpriteAnimation {
 
     public override void GoToFrame(int dstFrame)
     {
-        currentFrameIndex = 0;
+        currentFrameIndex = dstFrame;
         spriteRenderer.sprite = frames[currentFrameIndex];
     }
 }

@@ -25,6 +25,7 @@ public class SimpleSpriteAnimationLoop : AbstractSpriteAnimation {
 	{
 		currentFrames = initialFrames;
 		currentTimer = 0;
+		currentFrameIndex = 0;
 		looping = false;
 		spriteRenderer.sprite = initialFrames[0];
 	}
@@ -61,7 +62,7 @@ public class SimpleSpriteAnimationLoop : AbstractSpriteAnimation {
 
     public override void GoToFrame(int dstFrame)
     {
-        currentFrameIndex = 0;
+        currentFrameIndex = dstFrame;
         spriteRenderer.sprite = currentFrames[currentFrameIndex];
     }
 }

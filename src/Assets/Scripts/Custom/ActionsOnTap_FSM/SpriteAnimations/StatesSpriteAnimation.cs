@@ -84,12 +84,12 @@ public class StatesSpriteAnimation : AbstractSpriteAnimation {
                 AudioController.instance.PlayFX(fx, false, false, fx.volume, pitch);
 			}
 
+			currentTimer = 0;
 			if (!string.IsNullOrEmpty(states[currentStateIndex].nextStateID) && currentFrameIndex >= selectedFrames.Length - 1 ){
 				GoToState(states[currentStateIndex].nextStateID);
 			}
-
-			currentTimer = 0;
-			currentFrameIndex  = currentFrameIndex >= selectedFrames.Length - 1 ? 0 : ++currentFrameIndex;
+			else
+				currentFrameIndex  = currentFrameIndex >= selectedFrames.Length - 1 ? 0 : ++currentFrameIndex;
 			spriteRenderer.sprite = selectedFrames[currentFrameIndex];
 		}
 	}
