@@ -10,8 +10,11 @@ public class MatchTests
     [Fact]
     public void AGoalScoredAndOneConcededShowOnTheResultsOnlyAfterTheLastChancePlay()
     {
-        GamePlayer player = Match.ToTheKeeper(Match.Start());
-        Match.Until(player, "lbMatchResult: 1 - 0");
+        GamePlayer player = Match.Start();
+        int turnedOn = 0;
+        foreach (PooleableObject barrier in Match.Game.matchController.pools[1].pooledObjects)
+            ((BarrierSmall)barrier).statesSpriteAnimation[0].OnStateEnter += (state, frame) => turnedOn += state == "TURNING_ON" ? 1 : 0;
+        Match.Until(Match.ToTheKeeper(player), "lbMatchResult: 1 - 0");
         // On the Easy timeline the energy runs out: the ball is lost, then the goalkeeper's clash is lost too.
         Match.Until(player, s => Match.Game.clashController.GetCurrentClash().myType == SoccerPlayerType.GOALKEEPER);
         Match.Until(player, "lbMatchResult: 1 - 1", win: false);
@@ -20,6 +23,7 @@ public class MatchTests
         Match.ToTheKeeper(player);
         string lastChance = Match.Until(player, "lbMatchTime: LAST CHANCE!");
         Assert.DoesNotContain("lbVictory", lastChance);
+        Assert.Equal(6, turnedOn);                              // the small barriers of both Mediums and of the Easy, reused ones too
 
         string results = Match.Until(player, "lbVictory: Victory!");
         Assert.Contains("lbMyTeamScore: 2", results);
@@ -33,6 +37,7 @@ public class MatchTests
     public void ChargersFillTheEnergyAndDischargersHitsAndRedTapsDrainIt()
     {
         GamePlayer player = Match.Start();
+        Resources.Load<ChargerAreaTimelineEvent>("Timelines/Easy/02_charger_area").areaType = ChargerArea.AreaType.DISCHARGE;
         float before = Match.Steer(player, 0f, 100, 4.6f, 0);   // in the right lane when the charger comes
         Assert.True(Match.Steer(player, 6f, -100) > before + 0.1f, "the right charger fills");
 
@@ -46,6 +51,45 @@ public class MatchTests
         Assert.True(before - Match.Steer(player, 17f, 100) > 0.15f, "the across barrier's hit costs more than the run");
         before = Match.Steer(player, 18.6f, -100, 19.5f, 0);
         Assert.True(before - Match.Steer(player, 20f, 0) > 0.05f, "the left discharger drains faster than the run");
+
+        // The energy runs out, the keeper's clash is won, the Easy timeline starts: its left area, made a discharger here, drains as fast.
+        Match.Until(player, s => Match.Game.matchController.timeline.name == "Easy" && Match.Game.gameState == GameController.GameState.PLAYING);
+        before = Match.Steer(player, 7.4f, 0);
+        Assert.True(before - Match.Steer(player, 8f, 0) > 0.05f, "the next discharger drains as fast");
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void ACustomChargerAreaReusedFromThePoolTakesItsNewLayout()
+    {
+        GamePlayer player = Match.Start();
+        ChargerAreaTimelineEvent marked = Resources.Load<ChargerAreaTimelineEvent>("Timelines/Medium/06_charger_area");
+        marked.areaType = ChargerArea.AreaType.CUSTOM;
+        marked.dischargeSquares = new[] { new ChargerArea.DischargeSquare(0, 0) };
+        Resources.Load<ChargerAreaTimelineEvent>("Timelines/Easy/02_charger_area").areaType = ChargerArea.AreaType.CUSTOM;
+
+        Match.Until(Match.ToTheKeeper(player), s => Match.Game.gameState == GameController.GameState.ON_CLASH);
+        Match.Until(player, s => Match.Game.gameState == GameController.GameState.PLAYING);
+        float before = Match.Steer(player, 18.6f, -100, 19.5f, 0);
+        Assert.True(before - Match.Steer(player, 20f, 0) > 0.05f, "the left area's one square marked to discharge drains");
+        Match.Until(player, s => Match.Game.matchController.timeline.name == "Easy" && Match.Game.gameState == GameController.GameState.PLAYING);
+        before = Match.Steer(player, 7.4f, 0);                  // the same area, on the left again, with no square marked
+        Assert.True(Match.Steer(player, 8f, 0) > before + 0.1f, "it charges");
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void LosingTheLastMatchOfATournamentDoesNotShowItWon()
+    {
+        GamePlayer player = Match.Start(1, d =>
+        {
+            MenuGame.Tournaments.UnlockTournament(d.tournamentsDatabase.tournaments[0]);
+            MenuGame.Tournaments.MatchWon("tournament_01");
+            MenuGame.Tournaments.MatchWon("tournament_01");
+        });
+        string results = Match.Until(player, "lbVictory: Defeat", win: false);
+        Assert.Contains("lbTournamentName: Neon Cup", results);
+        Assert.DoesNotContain("Neon Cup won!", results);
         Play.NoErrors();
     }
 

@@ -233,6 +233,7 @@ public class EnergyController : MonoBehaviour
         currentVelocity = energyConfig.regularDecreaseVelocity;
         startRotation = false;
         isCharging = false;
+        isDischarging = false;
         leavingChargingZone = false;
         playerController.StopCharging();
         raysParticleSystem.Stop();

@@ -99,10 +99,9 @@ public class MatchResultControllerUI : MonoBehaviour
     public void Show(bool matchWon)
     {
 
-        Singleton<AudioController>.instance.PlayFX(AudioFX.AudioFXType.FX_MATCH_WON);
-
         if (matchWon)
         {
+            Singleton<AudioController>.instance.PlayFX(AudioFX.AudioFXType.FX_MATCH_WON);
             Singleton<AudioController>.instance.PlayFX(AudioFX.AudioFXType.FX_FINGER_SNAP);
         }
 
@@ -185,7 +184,7 @@ public class MatchResultControllerUI : MonoBehaviour
 
             if (tournament.rewardTournament.packs.Length > 0)
             {
-                AnimatedActionAnimator boosterStickerAnimator = new AnimatedActionSticker(this.boostersSticker, "COMPLETED!", "x" + tournament.rewardTournament.packs.Length, stickerBoosterAnimator, "PASTE_STICKER", "Results_Sticker_01", 0.25f, AudioFX.AudioFXType.FX_TUUF_01, 0.25f);
+                AnimatedActionAnimator boosterStickerAnimator = new AnimatedActionSticker(this.boostersSticker, KEY_COMPLETED, "x" + tournament.rewardTournament.packs.Length, stickerBoosterAnimator, "PASTE_STICKER", "Results_Sticker_01", 0.25f, AudioFX.AudioFXType.FX_TUUF_01, 0.25f);
                 animatedActionDirector.AddAction(boosterStickerAnimator);
             }
         }
@@ -261,7 +260,7 @@ public class MatchResultControllerUI : MonoBehaviour
         this.lbMyTeamScore.text = myTeamScore.ToString();
         this.lbEnemyTeamScore.text = enemyTeamScore.ToString();
 
-        this.lbTournamentName.text = isLastMatch ? tournament.GetLocalizedTournamentCompleted() : tournament.GetLocalizedTournamentNotCompleted();
+        this.lbTournamentName.text = isLastMatch && (matchWon || isTournamentCompleted) ? tournament.GetLocalizedTournamentCompleted() : tournament.GetLocalizedTournamentNotCompleted();
 
         this.btNextMatch.SetActive(!isLastMatch && this.playerConfig.gameTutorialPassed);
 

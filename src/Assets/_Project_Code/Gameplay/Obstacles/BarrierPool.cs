@@ -46,7 +46,7 @@ public class BarrierPool : GameplayElementPool
     Barrier GetNextBarrier()
     {
         Barrier barrier = null;
-        var nextBarrier = barriersOrder[currentBarrierIndex];
+        var nextBarrier = barriersOrder[currentBarrierIndex % barriersOrder.Length];
         
         for (int i = 0; i < pooledObjects.Length; i++)
         {

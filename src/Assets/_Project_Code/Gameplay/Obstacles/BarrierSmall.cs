@@ -41,6 +41,12 @@ public class BarrierSmall : GameplayElement
         movableObject.speed = speed;
     }
 
+    public override void ResetValues()
+    {
+        base.ResetValues();
+        actionExecuted = false;
+    }
+
     public override void UpdateAnimation()
     {
         var deltaTime = Singleton<DeltaTimeController>.instance.gameplayDeltaTime;

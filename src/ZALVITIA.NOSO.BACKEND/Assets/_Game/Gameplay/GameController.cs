@@ -273,7 +273,7 @@ public class GameController : Singleton<GameController>
 			this.tournamentsProgressionModule.MatchWon(this.currentTournament.id);
 		}
 		Singleton<AnalyticsManager>.instance.LogMatchWon(this.currentTournament.id, this.tournamentsProgressionModule.GetMatchesWonByTournamentID(this.currentTournament.id), flag, this.matchController.GetMyTeamScore(), this.matchController.GetEnemyTeamScore());
-		if (flag2 && !flag3)
+		if (flag && flag2 && !flag3)
 		{
 			Singleton<AnalyticsManager>.instance.LogTournamentCompleted(this.currentTournament);
 		}

@@ -73,6 +73,7 @@ public class ChargerArea : GameplayElement
     {
         base.ResetValues();
         numSlicesTurnedOn = 0;
+        timeBetweenSliceActivation.ResetTimer();
 
         for (int i = 0; i < chargerLines.Length; i++)
         {

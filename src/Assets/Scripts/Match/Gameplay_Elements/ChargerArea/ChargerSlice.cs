@@ -32,9 +32,9 @@ public class ChargerSlice : MonoBehaviour
 
     public void Setup(ChargerArea.AreaType areaType)
     {
-        if (areaType != ChargerArea.AreaType.CUSTOM && areaType != ChargerArea.AreaType.NONE)
+        if (areaType != ChargerArea.AreaType.NONE)
         {
-            sliceType = areaType;
+            sliceType = areaType == ChargerArea.AreaType.CUSTOM ? ChargerArea.AreaType.CHARGE : areaType;
         }
 
         switch (sliceType)
