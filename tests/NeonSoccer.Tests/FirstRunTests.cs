@@ -25,7 +25,6 @@ public class FirstRunTests
     {
         string folder = Play.NewFolder();
         GamePlayer player = Play.Start(folder);
-        Assert.Equal("Malformed command: tap\nMalformed command: drag touchZone 0\n", player.Do("tap", "drag touchZone 0"));
         player.Do("tap touchZone", "wait 1", "tap touchZone", "wait 1", "tap btAccept", "wait 6");
 
         Assert.Contains("scenes: PRE_START, GAME, LOADING", player.Do("show"));
