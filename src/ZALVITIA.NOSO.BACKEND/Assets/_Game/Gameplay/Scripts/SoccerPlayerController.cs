@@ -117,7 +117,7 @@ public class SoccerPlayerController : MonoBehaviour
 			{
 				this.currentDamageTimer = 0f;
 				this.isPlayerDamaged = false;
-				this.spriteAnimationStates.GoToStateOnCurrentFrame("RUN");
+				this.spriteAnimationStates.GoToStateOnCurrentFrame(STATE_RUN);
 				this.playerSpriteRenderer.color = this.showColorBlink;
 			}
 		}
@@ -146,24 +146,24 @@ public class SoccerPlayerController : MonoBehaviour
 	{
 		if (passed && type == Barrier.HolePosition.UP)
 		{
-			this.spriteAnimationStates.GoToState("UP_PASSED");
+			this.spriteAnimationStates.GoToState(STATE_UP_PASSED);
 		}
 		else if (passed && type == Barrier.HolePosition.DOWN)
 		{
-			this.spriteAnimationStates.GoToState("DOWN_PASSED");
+			this.spriteAnimationStates.GoToState(STATE_DOWN_PASSED);
 		}
 		else
 		{
 			this.isPlayerDamaged = true;
-			this.spriteAnimationStates.GoToStateOnCurrentFrame("DAMAGE");
+			this.spriteAnimationStates.GoToStateOnCurrentFrame(STATE_DAMAGE);
 			this.energyController.ColliderHit();
 		}
 	}
 
 	public void StartCharging()
 	{
-		this.ballAnimation.GoToStateOnCurrentFrame("CHARGING");
-		this.spriteAnimationStates.GoToStateOnCurrentFrame("CHARGING");
+		this.ballAnimation.GoToStateOnCurrentFrame(STATE_BALL_CHARGING);
+		this.spriteAnimationStates.GoToStateOnCurrentFrame(STATE_CHARGING);
 	}
 
 	public void StartGameplay()
@@ -173,17 +173,17 @@ public class SoccerPlayerController : MonoBehaviour
 
 	public void StartDischarging()
 	{
-		this.ballAnimation.GoToStateOnCurrentFrame("DISCHARGING");
-		this.spriteAnimationStates.GoToStateOnCurrentFrame("DAMAGE");
+		this.ballAnimation.GoToStateOnCurrentFrame(STATE_BALL_DISCHARGING);
+		this.spriteAnimationStates.GoToStateOnCurrentFrame(STATE_DAMAGE);
 	}
 
 	public void StopCharging()
 	{
-		if (!this.spriteAnimationStates.IsState("DOWN_PASSED") && !this.spriteAnimationStates.IsState("UP_PASSED"))
+		if (!this.spriteAnimationStates.IsState(STATE_DOWN_PASSED) && !this.spriteAnimationStates.IsState(STATE_UP_PASSED))
 		{
-			this.spriteAnimationStates.GoToStateOnCurrentFrame("RUN");
+			this.spriteAnimationStates.GoToStateOnCurrentFrame(STATE_RUN);
 		}
-		this.ballAnimation.GoToStateOnCurrentFrame("RUNNING");
+		this.ballAnimation.GoToStateOnCurrentFrame(STATE_BALL_RUNNING);
 	}
 
 	public void CoinCollected()
@@ -193,7 +193,7 @@ public class SoccerPlayerController : MonoBehaviour
 
 	public void OnStateEnterCallback(string stateID, int frame)
 	{
-		if (stateID == "RUN" || stateID == "CHARGING")
+		if (stateID == STATE_RUN || stateID == STATE_CHARGING)
 		{
 			this.ballAnimation.GoToFrame(frame);
 		}
