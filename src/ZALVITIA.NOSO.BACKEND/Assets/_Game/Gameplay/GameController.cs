@@ -92,18 +92,18 @@ public class GameController : Singleton<GameController>
 		this.currentTournament = this.tournamentsDatabase.selectedTournamnet;
 		GameplayTimeline timeline = this.currentTournament.timelines[this.tournamentsDatabase.selectedTimelineIndex];
 		this.tournamentGameplayConfig = Singleton<References>.instance.GetTournamentGameplayConfigByTournament(this.currentTournament);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.goalkeeperSuccessPrefab, this.strikerGoalkeeperSuccessSequence.transform);
-		CinematicShot component = gameObject.GetComponent<CinematicShot>();
-		this.strikerGoalkeeperSuccessSequence.shots[1] = component;
-		GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.goalkeeperFailurePrefab, this.strikerGoalkeeperFailureSequence.transform);
-		CinematicShot component2 = gameObject2.GetComponent<CinematicShot>();
-		this.strikerGoalkeeperFailureSequence.shots[1] = component2;
-		GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.clashGoalkeeperPrefab, this.clashStrikerGoalkeeperSequence.transform);
-		CinematicShot component3 = gameObject3.GetComponent<CinematicShot>();
-		this.clashStrikerGoalkeeperSequence.shots[0] = component3;
-		GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.versusPrefab, this.versusSequence.transform);
-		CinematicShot component4 = gameObject4.GetComponent<CinematicShot>();
-		this.versusSequence.shots[0] = component4;
+		GameObject goalkeeperSuccessObject = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.goalkeeperSuccessPrefab, this.strikerGoalkeeperSuccessSequence.transform);
+		CinematicShot goalkeeperSuccessShot = goalkeeperSuccessObject.GetComponent<CinematicShot>();
+		this.strikerGoalkeeperSuccessSequence.shots[1] = goalkeeperSuccessShot;
+		GameObject goalkeeperFailureObject = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.goalkeeperFailurePrefab, this.strikerGoalkeeperFailureSequence.transform);
+		CinematicShot goalkeeperFailureShot = goalkeeperFailureObject.GetComponent<CinematicShot>();
+		this.strikerGoalkeeperFailureSequence.shots[1] = goalkeeperFailureShot;
+		GameObject clashGoalkeeperObject = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.clashGoalkeeperPrefab, this.clashStrikerGoalkeeperSequence.transform);
+		CinematicShot clashGoalkeeperShot = clashGoalkeeperObject.GetComponent<CinematicShot>();
+		this.clashStrikerGoalkeeperSequence.shots[0] = clashGoalkeeperShot;
+		GameObject versusObject = UnityEngine.Object.Instantiate<GameObject>(this.tournamentGameplayConfig.versusPrefab, this.versusSequence.transform);
+		CinematicShot versusShot = versusObject.GetComponent<CinematicShot>();
+		this.versusSequence.shots[0] = versusShot;
 		if (!this.playerConfig.gameTutorialPassed)
 		{
 			this.gameplayTutorial = UnityEngine.Object.Instantiate<GameObject>(Singleton<References>.instance.tutorialGameplay, base.transform).GetComponent<GameplayTutorialController>();
@@ -255,25 +255,25 @@ public class GameController : Singleton<GameController>
 		this.gameplayUICamera.enabled = false;
 		this.gameplayRaycaster.enabled = false;
 		this.gameplayController.cam.enabled = false;
-		bool flag = this.matchController.GetMyTeamScore() > this.matchController.GetEnemyTeamScore();
-		this.matchRestulControllerUI.Show(flag);
+		bool matchWon = this.matchController.GetMyTeamScore() > this.matchController.GetEnemyTeamScore();
+		this.matchRestulControllerUI.Show(matchWon);
 		int tournamentProgressByTournament = this.tournamentsProgressionModule.GetTournamentProgressByTournament(this.currentTournament);
-		bool flag2 = this.tournamentsProgressionModule.IsLastMatch(this.currentTournament);
-		bool flag3 = this.tournamentsProgressionModule.IsTournamentCompleted(this.currentTournament);
+		bool isLastMatch = this.tournamentsProgressionModule.IsLastMatch(this.currentTournament);
+		bool isTournamentCompleted = this.tournamentsProgressionModule.IsTournamentCompleted(this.currentTournament);
 		NeonSoccer.Reward rewardByTournamentProgress = null;
-		if (flag)
+		if (matchWon)
 		{
-			rewardByTournamentProgress = this.currentTournament.GetRewardByTournamentProgress(tournamentProgressByTournament, flag3);
+			rewardByTournamentProgress = this.currentTournament.GetRewardByTournamentProgress(tournamentProgressByTournament, isTournamentCompleted);
 		}
-		this.ApplyRewards(flag, coinsCollected, tournamentProgressByTournament, flag2, flag3, rewardByTournamentProgress);
-		this.matchRestulControllerUI.Init(coinsCollected, this.currentTournament, rewardByTournamentProgress, tournamentProgressByTournament, flag, this.matchController.GetMyTeamScore(), this.matchController.GetEnemyTeamScore(), flag2, flag3);
+		this.ApplyRewards(matchWon, coinsCollected, tournamentProgressByTournament, isLastMatch, isTournamentCompleted, rewardByTournamentProgress);
+		this.matchRestulControllerUI.Init(coinsCollected, this.currentTournament, rewardByTournamentProgress, tournamentProgressByTournament, matchWon, this.matchController.GetMyTeamScore(), this.matchController.GetEnemyTeamScore(), isLastMatch, isTournamentCompleted);
 		this.playerConfig.PassGameTutorial();
-		if (flag)
+		if (matchWon)
 		{
 			this.tournamentsProgressionModule.MatchWon(this.currentTournament.id);
 		}
-		Singleton<AnalyticsManager>.instance.LogMatchWon(this.currentTournament.id, this.tournamentsProgressionModule.GetMatchesWonByTournamentID(this.currentTournament.id), flag, this.matchController.GetMyTeamScore(), this.matchController.GetEnemyTeamScore());
-		if (flag && flag2 && !flag3)
+		Singleton<AnalyticsManager>.instance.LogMatchWon(this.currentTournament.id, this.tournamentsProgressionModule.GetMatchesWonByTournamentID(this.currentTournament.id), matchWon, this.matchController.GetMyTeamScore(), this.matchController.GetEnemyTeamScore());
+		if (matchWon && isLastMatch && !isTournamentCompleted)
 		{
 			Singleton<AnalyticsManager>.instance.LogTournamentCompleted(this.currentTournament);
 		}
@@ -293,19 +293,19 @@ public class GameController : Singleton<GameController>
 
 	private void ApplyWonRewards(int coinsCollected, int tournamentProgress, bool isLastMatch, bool isTournamentCompleted, NeonSoccer.Reward matchReward)
 	{
-		List<Pack> list = new List<Pack>();
-		int num = coinsCollected;
-		num = (int)((float)num * this.currentTournament.multiplier);
-		num += matchReward.hc;
-		list.AddRange(matchReward.packs);
+		List<Pack> packs = new List<Pack>();
+		int hc = coinsCollected;
+		hc = (int)((float)hc * this.currentTournament.multiplier);
+		hc += matchReward.hc;
+		packs.AddRange(matchReward.packs);
 		if (isLastMatch && !isTournamentCompleted)
 		{
-			num += this.currentTournament.rewardTournament.hc;
-			list.AddRange(this.currentTournament.rewardTournament.packs);
+			hc += this.currentTournament.rewardTournament.hc;
+			packs.AddRange(this.currentTournament.rewardTournament.packs);
 		}
 		NeonSoccer.Reward reward = new NeonSoccer.Reward();
-		reward.hc = num;
-		reward.packs = list.ToArray();
+		reward.hc = hc;
+		reward.packs = packs.ToArray();
 		reward.cards = matchReward.cards;
 		Singleton<DataManager>.instance.AccumulateReward(reward);
 	}

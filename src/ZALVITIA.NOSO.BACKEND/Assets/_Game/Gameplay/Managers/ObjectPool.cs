@@ -52,9 +52,9 @@ public abstract class ObjectPool : MonoBehaviour
     protected virtual PooleableObject GetFreeObject()
     {
         PooleableObject pooleableObject = null;
-        PooleableObject[] array = Array.FindAll(this.pooledObjects, (PooleableObject x) => !x.gameObject.activeSelf);
-        int num = UnityEngine.Random.Range(0, array.Length);
-        pooleableObject = array[num];
+        PooleableObject[] freeObjects = Array.FindAll(this.pooledObjects, (PooleableObject x) => !x.gameObject.activeSelf);
+        int index = UnityEngine.Random.Range(0, freeObjects.Length);
+        pooleableObject = freeObjects[index];
         return pooleableObject;
     }
 
