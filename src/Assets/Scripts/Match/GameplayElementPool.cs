@@ -11,9 +11,9 @@ public abstract class GameplayElementPool : ObjectPool
 
         for (int i = 0; i < pooledObjects.Length; i++)
         {
-            GameplayElement chargingArea = (GameplayElement)pooledObjects[i];
-            chargingArea.SetValues(playerController, disablePoint, this);
-            this.SetSpecificFields(chargingArea);
+            GameplayElement gameplayElement = (GameplayElement)pooledObjects[i];
+            gameplayElement.SetValues(playerController, disablePoint, this);
+            this.SetSpecificFields(gameplayElement);
         }
 
         ResetValues();

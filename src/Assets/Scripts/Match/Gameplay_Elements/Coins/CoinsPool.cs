@@ -39,10 +39,10 @@ public class CoinsPool : GameplayElementPool
 
         for (int i = 0; i < pooledObjects.Length; i++)
         {
-            CoinsGroup chargingArea = (CoinsGroup)pooledObjects[i];
-            if (chargingArea.coinsGroupType == nextCoinsGroupType && chargingArea.gameObject.activeSelf == false)
+            CoinsGroup coinsGroup = (CoinsGroup)pooledObjects[i];
+            if (coinsGroup.coinsGroupType == nextCoinsGroupType && coinsGroup.gameObject.activeSelf == false)
             {
-                freeObject = chargingArea;
+                freeObject = coinsGroup;
                 break;
             }
         }
