@@ -12,7 +12,6 @@ public class Clash : ScriptableObject
 
     public string GetSequenceID(bool success)
     {
-        var sequenceID = success ? successSequenceID : failureSequenceID;
-        return sequenceID;
+        return success ? successSequenceID : failureSequenceID;
     }
 }

@@ -105,8 +105,7 @@ public class GameplayTimeline : ScriptableObject
 
     public float GetNormalizedState()
     {
-        var normalizedState = currentTimer / totalTime;
-        return normalizedState;
+        return currentTimer / totalTime;
     }
 
     public bool IsTimelineCompleted()

@@ -93,7 +93,6 @@ public class TimelineEvent : UnityEngine.ScriptableObject
 
     public float GetDuration()
     {
-        var totalTime = numObjects * poolPeriod + initialWaitTimer.timer;
-        return totalTime;
+        return numObjects * poolPeriod + initialWaitTimer.timer;
     }
 }

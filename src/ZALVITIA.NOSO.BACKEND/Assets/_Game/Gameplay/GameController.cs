@@ -119,8 +119,7 @@ public class GameController : Singleton<GameController>
 
 	public bool IsTutorial()
 	{
-		bool flag = !this.playerConfig.gameTutorialPassed;
-		return flag;
+		return !this.playerConfig.gameTutorialPassed;
 	}
 
 	public void StartGameplay()
@@ -312,8 +311,7 @@ public class GameController : Singleton<GameController>
 
 	private void ApplyLooseRewards(int coinsCollected)
 	{
-		int hc = coinsCollected;
-		this.playerEconomyModule.AccumulateHC(hc);
+		this.playerEconomyModule.AccumulateHC(coinsCollected);
 	}
 
 	public GameState GetGameState()

@@ -51,11 +51,9 @@ public abstract class ObjectPool : MonoBehaviour
 
     protected virtual PooleableObject GetFreeObject()
     {
-        PooleableObject pooleableObject = null;
         PooleableObject[] freeObjects = Array.FindAll(this.pooledObjects, (PooleableObject x) => !x.gameObject.activeSelf);
         int index = UnityEngine.Random.Range(0, freeObjects.Length);
-        pooleableObject = freeObjects[index];
-        return pooleableObject;
+        return freeObjects[index];
     }
 
     public void StopSpawning()
@@ -108,8 +106,7 @@ public abstract class ObjectPool : MonoBehaviour
 
     public float GetTimerState()
     {
-        float normalizedTimer = this.poolTimer.GetNormalizedTimer();
-        return normalizedTimer;
+        return this.poolTimer.GetNormalizedTimer();
     }
 
     public virtual void RestartPool()

@@ -22,7 +22,6 @@ public class BallClashConfig : ScriptableObject
 
 	public BallClashConfig.BallClashConfigEntry GetEntryByIndex(int index)
 	{
-		BallClashConfig.BallClashConfigEntry result = this.ballConfigEntries[index];
-		return result;
+		return this.ballConfigEntries[index];
 	}
 }

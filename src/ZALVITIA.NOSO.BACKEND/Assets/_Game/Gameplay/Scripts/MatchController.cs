@@ -71,8 +71,7 @@ public class MatchController : MonoBehaviour
 
 	public string GetFormattedMatchTime()
 	{
-		string formattedMinutesAndSeconds = Converter.GetFormattedMinutesAndSeconds(this.currentMatchTime);
-		return formattedMinutesAndSeconds;
+		return Converter.GetFormattedMinutesAndSeconds(this.currentMatchTime);
 	}
 
 	private void Update()
