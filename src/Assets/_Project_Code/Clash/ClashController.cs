@@ -65,7 +65,7 @@ public class ClashController : MonoBehaviour
 
     private void ShowClash(string sequenceID)
     {
-	    cinematicDirector.PlaySequence(sequenceID, (Action)null);
+	    cinematicDirector.PlaySequence(sequenceID, null);
     }
 
 	public void SuccessfulClash()

@@ -294,7 +294,7 @@ public class GameController : Singleton<GameController>
 	{
 		List<Pack> packs = new List<Pack>();
 		int hc = coinsCollected;
-		hc = (int)((float)hc * this.currentTournament.multiplier);
+		hc = (int)(hc * this.currentTournament.multiplier);
 		hc += matchReward.hc;
 		packs.AddRange(matchReward.packs);
 		if (isLastMatch && !isTournamentCompleted)
