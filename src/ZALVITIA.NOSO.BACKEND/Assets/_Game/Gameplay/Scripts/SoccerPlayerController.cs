@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class SoccerPlayerController : MonoBehaviour
@@ -55,15 +54,15 @@ public class SoccerPlayerController : MonoBehaviour
 
 	private void OnEnable()
 	{
-		DeltaTimeController.OnEnableGameplayDeltaTime += new Action(this.OnEnableGameplayDeltaTime);
-		DeltaTimeController.OnDisableGameplayDeltaTime += new Action(this.OnDisableGameplayDeltaTime);
+		DeltaTimeController.OnEnableGameplayDeltaTime += this.OnEnableGameplayDeltaTime;
+		DeltaTimeController.OnDisableGameplayDeltaTime += this.OnDisableGameplayDeltaTime;
 	}
 
 	private void OnDisable()
 	{
-		DeltaTimeController.OnEnableGameplayDeltaTime -= new Action(this.OnEnableGameplayDeltaTime);
-		DeltaTimeController.OnDisableGameplayDeltaTime -= new Action(this.OnDisableGameplayDeltaTime);
-		this.spriteAnimationStates.OnStateEnter -= new StatesSpriteAnimation.OnStateEnterCallback(this.OnStateEnterCallback);
+		DeltaTimeController.OnEnableGameplayDeltaTime -= this.OnEnableGameplayDeltaTime;
+		DeltaTimeController.OnDisableGameplayDeltaTime -= this.OnDisableGameplayDeltaTime;
+		this.spriteAnimationStates.OnStateEnter -= this.OnStateEnterCallback;
 	}
 
 	private void OnEnableGameplayDeltaTime()
@@ -92,7 +91,7 @@ public class SoccerPlayerController : MonoBehaviour
 		this.hideColorBlink = Color.white;
 		this.hideColorBlink.a = 0f;
 		this.initialized = true;
-		this.spriteAnimationStates.OnStateEnter += new StatesSpriteAnimation.OnStateEnterCallback(this.OnStateEnterCallback);
+		this.spriteAnimationStates.OnStateEnter += this.OnStateEnterCallback;
 	}
 
 	private void Update()
