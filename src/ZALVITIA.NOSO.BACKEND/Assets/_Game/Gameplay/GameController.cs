@@ -145,13 +145,13 @@ public class GameController : Singleton<GameController>
 
 	private void OnEnable()
 	{
-		this.SetGameState(global::GameController.GameState.PLAYING);
+		this.SetGameState(GameState.PLAYING);
 	}
 
 	private void Start()
 	{
 		this.clashController.Init();
-		this.gameState = global::GameController.GameState.PLAYING;
+		this.gameState = GameState.PLAYING;
 	}
 
 	public void PauseGame(Camera versusCamera)
@@ -171,7 +171,7 @@ public class GameController : Singleton<GameController>
 		this.gameplayController.InitClash();
 		this.backgroundController.InitClash();
 		this.isOnClash = true;
-		this.SetGameState(global::GameController.GameState.ON_CLASH);
+		this.SetGameState(GameState.ON_CLASH);
 		this.uiScreensController.GoToClashScreen();
 		this.matchController.InitClash(clash);
 		this.energyController.EnterClash(clash);
@@ -193,7 +193,7 @@ public class GameController : Singleton<GameController>
 		Singleton<DeltaTimeController>.instance.EnableDeltaTime();
 		Singleton<AudioController>.instance.ResumeAll();
 		this.isOnClash = false;
-		this.SetGameState(global::GameController.GameState.PLAYING);
+		this.SetGameState(GameState.PLAYING);
 		this.energyController.EndClash(this.clashController.GetCurrentClash());
 		this.uiScreensController.GoToGameplayScreen(0.5f);
 		this.gameplayController.EndClash();
@@ -235,7 +235,7 @@ public class GameController : Singleton<GameController>
 	public void SetGameState(GameState gameState)
 	{
 		this.gameState = gameState;
-		if (gameState == global::GameController.GameState.ON_CLASH_RESULT)
+		if (gameState == GameState.ON_CLASH_RESULT)
 		{
 			this.uiScreensController.DisableClashScreen();
 			this.uiScreensController.DisableGameplayScreen(0.5f);
@@ -250,7 +250,7 @@ public class GameController : Singleton<GameController>
 	{
 		Singleton<DeltaTimeController>.instance.DisableDeltaTime();
 		this.isOnClash = false;
-		this.SetGameState(global::GameController.GameState.FINISHED);
+		this.SetGameState(GameState.FINISHED);
 		this.gameplayUICamera.enabled = false;
 		this.gameplayRaycaster.enabled = false;
 		this.gameplayController.cam.enabled = false;
