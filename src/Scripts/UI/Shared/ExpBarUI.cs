@@ -11,7 +11,7 @@ public class ExpBarUI : MonoBehaviour
 
     public void UpdateExp(float currentExp, float expForNextLevel)
     {
-        float lerpValue = (float)currentExp / (float)expForNextLevel;
+        float lerpValue = currentExp / expForNextLevel;
         expSlider.UpdateGUI(lerpValue);
     }
 }

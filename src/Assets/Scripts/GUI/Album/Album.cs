@@ -60,7 +60,7 @@ public class Album : MonoBehaviour
 
         CheckAlbumCards();
         
-        numPages = Mathf.CeilToInt((float)cardsDatabase.numberedCards.Length / (float)albumEntries.Length) - 1;
+        numPages = Mathf.CeilToInt((float)cardsDatabase.numberedCards.Length / albumEntries.Length) - 1;
         currentPage = 0;
         ShowCurrentPage();
     }
@@ -68,7 +68,7 @@ public class Album : MonoBehaviour
     public void PlaceCard(CardCollectionEntry cardCollectionEntry)
     {
         NumberedCard card = cardCollectionEntry.card;
-        int newPageNum = (int)((float)card.number / (float)albumEntries.Length);
+        int newPageNum = (int)((float)card.number / albumEntries.Length);
 
         int rest = card.number % albumEntries.Length;
         albumEntries[rest].PlaceCard(cardCollectionEntry, newPageNum, rest, cardCollectionEntry.amount);
