@@ -302,8 +302,7 @@ public class MenuController : Singleton<MenuController>
 
     bool AreThereRewardsAccumulated()
     {
-        bool accumulated = playerEconomy.accumHC > 0 || cardsProgression.accumulatedPacks.Count > 0 || cardsProgression.accumulatedCards.Count > 0 || cardsProgression.accumulatedSpecialCards.Count > 0;
-        return accumulated;
+        return playerEconomy.accumHC > 0 || cardsProgression.accumulatedPacks.Count > 0 || cardsProgression.accumulatedCards.Count > 0 || cardsProgression.accumulatedSpecialCards.Count > 0;
     }
 
     public void CheckAccumulatedRewards()

@@ -74,7 +74,6 @@ public class ScreenData : ScriptableObject {
     /// </summary>
     /// <returns>The prefab path.</returns>
     public string GetPrefabPath() {
-        string prefabPath = Path.Combine(PREFAB_FOLDER, prefabName);
-        return prefabPath;
+        return Path.Combine(PREFAB_FOLDER, prefabName);
     }
 }

@@ -133,14 +133,12 @@ public class Album : MonoBehaviour
 
     public bool IsFirstPage()
     {
-        bool firstPage = currentPage <= 0;
-        return firstPage;
+        return currentPage <= 0;
     }
 
     public bool IsLastPage()
     {
-        bool lastPage = currentPage >= numPages;
-        return lastPage;
+        return currentPage >= numPages;
     }
 
     public void NextPage()

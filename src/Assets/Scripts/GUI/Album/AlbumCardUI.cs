@@ -24,14 +24,12 @@ public class AlbumCardUI : MonoBehaviour
 
     public int GetAmountCards()
     {
-        int amount = cardCollectionEntry.amount;
-        return amount;
+        return cardCollectionEntry.amount;
     }
 
     public bool IsNewCard()
     {
-        bool isNewCard = !cardCollectionEntry.viewed;
-        return isNewCard;
+        return !cardCollectionEntry.viewed;
     }
 
     public void Viewed()

@@ -166,10 +166,6 @@ public class CoinsRewardAnimation : MonoBehaviour
 
     float GetTimeToFinishAnimation()
     {
-        float timeToFinishAnimation = 0;
-
-        timeToFinishAnimation = coinsEnabled[coinsEnabled.Length - 1].GetTimeToFinishAnimation();
-
-        return timeToFinishAnimation;
+        return coinsEnabled[coinsEnabled.Length - 1].GetTimeToFinishAnimation();
     }
 }
