@@ -176,7 +176,7 @@ public class PopupAccumulatedRewards : GenericPopup
     void ClaimCards(bool doubleReward)
     {
         PopUp_OpenPack.OnFlippingCardsEnd += this.ClaimFinished;
-        NumberedCard induction = null;
+        NumberedCard videoCard = null;
         List<NumberedCard> cardsAchieved = null;
 
         if (isAccumulated)
@@ -188,9 +188,9 @@ public class PopupAccumulatedRewards : GenericPopup
             cardsAchieved = this.cardsDatabase.GetCardsByCardsReward(reward.cards);
             this.cardsProgression.AddCards(cardsAchieved.ToArray());
         }
-        induction = cardsDatabase.GetRandomCard();
+        videoCard = cardsDatabase.GetRandomCard();
 
-        this.popupOpenPack.ShowCardsNoBooster(cardsAchieved.ToArray(), induction);
+        this.popupOpenPack.ShowCardsNoBooster(cardsAchieved.ToArray(), videoCard);
         this.Hide();
     }
     #endregion
