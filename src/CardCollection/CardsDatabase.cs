@@ -21,7 +21,6 @@ public class CardsDatabase : ScriptableObject
 
     public NumberedCard GetRandomCardByRarity(CardRarity.Rarity[] rarities)
     {
-        NumberedCard selectedCard = null;
         List<NumberedCard> selectedCards = new List<NumberedCard>();
 
         for (int i = 0; i < rarities.Length; i++)
@@ -30,7 +29,7 @@ public class CardsDatabase : ScriptableObject
             selectedCards.AddRange(cardsFiltered);
         }
 
-        selectedCard = GetRandomCard(selectedCards);
+        NumberedCard selectedCard = GetRandomCard(selectedCards);
         return selectedCard;
     }
 

@@ -78,8 +78,7 @@ public class AdsModule : Module
 
     public bool IsVideoRewardedAvailable()
     {
-        bool available = true;
-        available = mediationService.IsVideoRewardedAvailable();
+        bool available = mediationService.IsVideoRewardedAvailable();
         return available;
     }
 }

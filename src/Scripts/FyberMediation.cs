@@ -76,8 +76,7 @@ public class FyberMediation : MediationService
 
     public override bool IsInterstitialAvailable()
     {
-        bool available = false;
-        available = HZInterstitialAd.IsAvailable() || HZVideoAd.IsAvailable();
+        bool available = HZInterstitialAd.IsAvailable() || HZVideoAd.IsAvailable();
         return available;
     }
 

@@ -268,9 +268,8 @@ public class TournamentsProgressionModule : Module {
     /// <returns><c>true</c> if this instance is last match for the selected tournament; otherwise, <c>false</c>.</returns>
     /// <param name="tournament">Tournament.</param>
     public bool IsLastMatch(Tournament tournament) {
-        bool lastMatch = false;
         int progress = GetTournamentProgressByTournament(tournament);
-        lastMatch = progress == tournament.rewardsByLevel.Length - 1;
+        bool lastMatch = progress == tournament.rewardsByLevel.Length - 1;
         return lastMatch;
     }
 
@@ -280,9 +279,8 @@ public class TournamentsProgressionModule : Module {
     /// <returns><c>true</c> if this tournament is already unlocked; otherwise, <c>false</c>.</returns>
     /// <param name="tournamentId">Tournament identifier.</param>
     public bool IsTournamentUnlocked(string tournamentId) {
-        bool unlocked = false;
         TournamentState tournamentState = GetTournamentStateById(tournamentId);
-        unlocked = tournamentState != null;
+        bool unlocked = tournamentState != null;
 
         return unlocked;
     }

@@ -45,8 +45,7 @@ public class PlayerProgressionModule : Module
 
   int GetExperienceForNextLevel()
   {
-    int ret = 0;
-    ret = level * level * constantMultiplier;
+    int ret = level * level * constantMultiplier;
     return ret;
   }
 

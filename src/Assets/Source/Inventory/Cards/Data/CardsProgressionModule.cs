@@ -373,8 +373,7 @@ public class CardsProgressionModule : Module
 
   public string GetCardsProgressionStr ()
   {
-    string ret = string.Empty;
-    ret = this.GetCardsProgression() + "/" + this.cardsDatabase.numberedCards.Length;
+    string ret = this.GetCardsProgression() + "/" + this.cardsDatabase.numberedCards.Length;
     return ret;
   }
 
