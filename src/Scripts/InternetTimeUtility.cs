@@ -25,7 +25,7 @@ public class InternetTimeUtility
     public void Init()
     {
         networkTime = DateTime.MinValue;
-        RequestNetworkTimeIE();
+        RequestNetworkTime();
     }
 
     public DateTime GetNetworkTime()
@@ -33,7 +33,7 @@ public class InternetTimeUtility
         return networkTime;
     }
 
-    private void RequestNetworkTimeIE()
+    private void RequestNetworkTime()
     {
         bool isSucces = false;
         int currentNtpServerIndex = 0, updatingAttemptCounter = 0;
