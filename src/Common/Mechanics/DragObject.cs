@@ -113,8 +113,7 @@ IBeginDragHandler, IDragHandler, IEndDragHandler {
 
 	private bool CanDrag()
 	{
-		bool b = initialized && !paused;
-		return b;
+		return initialized && !paused;
 	}
 
 	public void Stop()

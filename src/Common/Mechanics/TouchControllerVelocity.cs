@@ -179,8 +179,7 @@ IBeginDragHandler, IDragHandler, IEndDragHandler {
 
 	public Vector3 GetContentPosition()
 	{
-		Vector3 currentPos = content.localPosition;
-		return currentPos;
+		return content.localPosition;
 	}
 
 	public void MoveContent(Vector3 newPos)

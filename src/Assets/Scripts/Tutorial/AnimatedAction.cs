@@ -105,7 +105,6 @@ public abstract class AnimatedAction
 
     public bool IsFinished()
     {
-        bool result = (state == State.FINISHED);
-        return result;
+        return state == State.FINISHED;
     }
 }

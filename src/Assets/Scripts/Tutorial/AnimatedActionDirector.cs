@@ -109,7 +109,6 @@ public class AnimatedActionDirector
 
     public bool IsRunning()
     {
-        bool result = (state == State.RUNNING);
-        return result;
+        return state == State.RUNNING;
     }
 }

@@ -102,8 +102,7 @@ public class StatesSpriteAnimation : AbstractSpriteAnimation {
 
 	public bool IsState(string state)
 	{
-		bool b = state == states[currentStateIndex].state;
-		return b;
+		return state == states[currentStateIndex].state;
 	}
 
 
