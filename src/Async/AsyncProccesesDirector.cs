@@ -97,7 +97,7 @@ public class AsyncProccesesDirector
             progress += asyncProcesses[i].GetProgress();
         }
 
-        progress = progress / (float)asyncProcesses.Count;
+        progress = progress / asyncProcesses.Count;
 
         return progress;
     }
