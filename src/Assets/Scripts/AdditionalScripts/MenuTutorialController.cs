@@ -150,8 +150,8 @@ public class MenuTutorialController : MonoBehaviour
         AnimatedAction animatedActionScreenTransitionToOpenBoosters = new AnimatedActionScreenTransition(ScreenData.Screen.OPEN_BOOSTERS, ShowOpenPacksFade, HideMainScreenFade, 0f);
         tutorialActions.Add(animatedActionScreenTransitionToOpenBoosters);
 
-        AnimatedAction dashAnimatedActionCustomShowBoostersAvailables = new AnimatedActionCustom(ShowPacksAvailablesAndOpenZone, null, 0.25f);
-        tutorialActions.Add(dashAnimatedActionCustomShowBoostersAvailables);
+        AnimatedAction animatedActionCustomShowBoostersAvailables = new AnimatedActionCustom(ShowPacksAvailablesAndOpenZone, null, 0.25f);
+        tutorialActions.Add(animatedActionCustomShowBoostersAvailables);
 
         AnimatedAction animatedActionWaitForShowFlippedCards = new AnimatedActionWaitForShowFlippedCards(null, FlippedCardsShowed, 0f);
         tutorialActions.Add(animatedActionWaitForShowFlippedCards);
