@@ -9,7 +9,6 @@ public class Card : ScriptableObject
 
     public bool IsRandomCard()
     {
-        bool isRandom = cardID == RANDOM_CARD_ID;
-        return isRandom;
+        return cardID == RANDOM_CARD_ID;
     }
 }

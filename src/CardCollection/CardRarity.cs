@@ -10,9 +10,7 @@ public class CardRarity : ScriptableObject
 
     public string GetLocalizedRarity()
     {
-        string localizedRarity = LocalizationManager.instance.GetLocalizedText(localizedKey);
-
-        return localizedRarity;
+        return LocalizationManager.instance.GetLocalizedText(localizedKey);
     }
 
     public enum Rarity

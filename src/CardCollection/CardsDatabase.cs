@@ -29,8 +29,7 @@ public class CardsDatabase : ScriptableObject
             selectedCards.AddRange(cardsFiltered);
         }
 
-        NumberedCard selectedCard = GetRandomCard(selectedCards);
-        return selectedCard;
+        return GetRandomCard(selectedCards);
     }
 
     private NumberedCard GetRandomCard(List<NumberedCard> selectedCards)
@@ -66,8 +65,7 @@ public class CardsDatabase : ScriptableObject
             CardRarity.Rarity.SPECIAL
         };
 
-        NumberedCard randomCard = GetRandomCardByRarity(rarities);
-        return randomCard;
+        return GetRandomCardByRarity(rarities);
     }
 
     public Card GetCardByID(string id)

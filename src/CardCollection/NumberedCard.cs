@@ -22,26 +22,22 @@ public class NumberedCard : Card
 
     public int GetWeight()
     {
-        int weight = rarity.weight;
-        return weight;
+        return rarity.weight;
     }
 
     public string GetLocalizedRarity()
     {
-        string localizedRarity = rarity.GetLocalizedRarity();
-        return localizedRarity;
+        return rarity.GetLocalizedRarity();
     }
 
     public string GetLocalizedTitle()
     {
-        string localizedTitle = LocalizationManager.instance.GetLocalizedText(title);
-        return localizedTitle;
+        return LocalizationManager.instance.GetLocalizedText(title);
     }
 
     public Color GetRarityColor()
     {
-        Color rarityColor = rarity.textColor;
-        return rarityColor;
+        return rarity.textColor;
     }
 
     public Sprite GetCollapsedCardSprite()

@@ -17,14 +17,12 @@ public class AdsManager : Singleton<AdsManager>
 
     public bool IsInterstitialAvailable()
     {
-        bool available = adsModule.IsInterstitialAvailable();
-        return available;
+        return adsModule.IsInterstitialAvailable();
     }
 
     public bool IsVideoRewardedAvailable()
     {
-        bool available = adsModule.IsVideoRewardedAvailable();
-        return available;
+        return adsModule.IsVideoRewardedAvailable();
     }
 
     public void ShowInterstitial(System.Action actionAfterInterstitial)

@@ -72,13 +72,11 @@ public class AdsModule : Module
 
     public bool IsInterstitialAvailable()
     {
-        bool available = mediationService.IsInterstitialAvailable();
-        return available;
+        return mediationService.IsInterstitialAvailable();
     }
 
     public bool IsVideoRewardedAvailable()
     {
-        bool available = mediationService.IsVideoRewardedAvailable();
-        return available;
+        return mediationService.IsVideoRewardedAvailable();
     }
 }

@@ -76,8 +76,7 @@ public class FyberMediation : MediationService
 
     public override bool IsInterstitialAvailable()
     {
-        bool available = HZInterstitialAd.IsAvailable() || HZVideoAd.IsAvailable();
-        return available;
+        return HZInterstitialAd.IsAvailable() || HZVideoAd.IsAvailable();
     }
 
     private void VideoRewardedClosed()
@@ -125,8 +124,7 @@ public class FyberMediation : MediationService
 
     public override bool IsVideoRewardedAvailable()
     {
-        bool available = HZIncentivizedAd.IsAvailable();
-        return available;
+        return HZIncentivizedAd.IsAvailable();
     }
 
     public override void ShowBanner()

@@ -62,8 +62,7 @@ public class AnimOpenPurchaseZone
 
     public bool IsStateFinished()
     {
-        bool result = this.boosterAnimator.animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 1.0f;
-        return result;
+        return this.boosterAnimator.animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 1.0f;
     }
 
     public void CloseWithoutPurchase()

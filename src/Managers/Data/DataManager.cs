@@ -226,9 +226,7 @@ public class DataManager : Singleton<DataManager> {
 
     private bool CheckAllManagersInitialized()
     {
-        bool AllManagersInitialized = true;
-
-        return AllManagersInitialized;
+        return true;
     }
 
     public void CheckCOPPAState()

@@ -8,14 +8,12 @@ public class Notification : ScriptableObject {
 
     public string GetTitle()
     {
-        string notif = LocalizationManager.instance.GetLocalizedText(strTitleKey);
-        return notif;
+        return LocalizationManager.instance.GetLocalizedText(strTitleKey);
     }
 
     public string GetBody()
     {
-        string notif = LocalizationManager.instance.GetLocalizedText(strBodyKey);
-        return notif;
+        return LocalizationManager.instance.GetLocalizedText(strBodyKey);
     }
     
 }

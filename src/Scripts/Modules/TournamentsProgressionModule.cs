@@ -214,8 +214,7 @@ public class TournamentsProgressionModule : Module {
     /// <param name="tournamentID">Tournament I.</param>
     public int GetMatchesWonByTournamentID(string tournamentID) {
         TournamentState tournamentState = GetTournamentStateById(tournamentID);
-        int numberOfWins = tournamentState.numberOfWonMatches;
-        return numberOfWins;
+        return tournamentState.numberOfWonMatches;
     }
    
     /// <summary>
@@ -269,8 +268,7 @@ public class TournamentsProgressionModule : Module {
     /// <param name="tournament">Tournament.</param>
     public bool IsLastMatch(Tournament tournament) {
         int progress = GetTournamentProgressByTournament(tournament);
-        bool lastMatch = progress == tournament.rewardsByLevel.Length - 1;
-        return lastMatch;
+        return progress == tournament.rewardsByLevel.Length - 1;
     }
 
     /// <summary>
@@ -280,9 +278,7 @@ public class TournamentsProgressionModule : Module {
     /// <param name="tournamentId">Tournament identifier.</param>
     public bool IsTournamentUnlocked(string tournamentId) {
         TournamentState tournamentState = GetTournamentStateById(tournamentId);
-        bool unlocked = tournamentState != null;
-
-        return unlocked;
+        return tournamentState != null;
     }
 
     /// <summary>
@@ -367,8 +363,7 @@ public class TournamentsProgressionModule : Module {
     /// </summary>
     /// <returns>The selected tournament</returns>
     public Tournament GetLastTournamentSelected() {
-        Tournament tournamentSelected = tournamentsDatabase.GetTournamentByID(lastTournamentOpenID);
-        return tournamentSelected;
+        return tournamentsDatabase.GetTournamentByID(lastTournamentOpenID);
     }
     #endregion
 }

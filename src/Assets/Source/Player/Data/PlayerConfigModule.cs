@@ -154,8 +154,7 @@ public class PlayerConfigModule : Module
 
   public bool IsTutorial()
   {
-    bool ret = !this.gameTutorialPassed || !this.menuTutorialPassed;
-    return ret;
+    return !this.gameTutorialPassed || !this.menuTutorialPassed;
   }
 
 #endregion

@@ -45,8 +45,7 @@ public class PlayerProgressionModule : Module
 
   int GetExperienceForNextLevel()
   {
-    int ret = level * level * constantMultiplier;
-    return ret;
+    return level * level * constantMultiplier;
   }
 
   void CheckExperience ()

@@ -125,8 +125,7 @@ public class Tournament : ScriptableObject {
     /// </summary>
     /// <returns>Returns the visual configuration resource path</returns>
     public string GetVisualConfigurationPath() {
-        string visualConfigurationPath = Path.Combine(PATH_VISUAL_CONFIGURATION, visualConfigurationName);
-        return visualConfigurationPath;
+        return Path.Combine(PATH_VISUAL_CONFIGURATION, visualConfigurationName);
     }
 
     /// <summary>
@@ -134,8 +133,7 @@ public class Tournament : ScriptableObject {
     /// </summary>
     /// <returns>Returns the gameplay configuration resource path</returns>
     public string GetGameplayConfigurationPath() {
-        string gameplayConfigurationPath = Path.Combine(PATH_GAMEPLAY_CONFIGURATION, gameplayConfigurationName);
-        return gameplayConfigurationPath;
+        return Path.Combine(PATH_GAMEPLAY_CONFIGURATION, gameplayConfigurationName);
     }
 
     /// <summary>
@@ -143,8 +141,7 @@ public class Tournament : ScriptableObject {
     /// </summary>
     /// <returns>The localized tournament completed.</returns>
     public string GetLocalizedTournamentCompleted() {
-        string localizedTournamentCompleted = Singleton<LocalizationManager>.instance.GetLocalizedText(keyTournamentCompleted);
-        return localizedTournamentCompleted;
+        return Singleton<LocalizationManager>.instance.GetLocalizedText(keyTournamentCompleted);
     }
 
     /// <summary>
@@ -152,7 +149,6 @@ public class Tournament : ScriptableObject {
     /// </summary>
     /// <returns>The localized tournament not completed.</returns>
     public string GetLocalizedTournamentNotCompleted() {
-        string localizedTournamentNotCompleted = Singleton<LocalizationManager>.instance.GetLocalizedText(keyTournamentNotCompleted);
-        return localizedTournamentNotCompleted;
+        return Singleton<LocalizationManager>.instance.GetLocalizedText(keyTournamentNotCompleted);
     }
 }

@@ -276,23 +276,20 @@ public class CardsProgressionModule : Module
   {
     Card card = this.cardsDatabase.GetCardByNumber(cardNumber);
 
-    bool ret = this.IsOwnedCard(card);
-    return ret;
+    return this.IsOwnedCard(card);
   }
 
   public bool IsOwnedCard (Card card)
   {
     CardCollectionEntry cardCollectionEntry = this.GetCardCollectionEntryByCard(card);
-    bool ret = cardCollectionEntry != null;
-    return ret;
+    return cardCollectionEntry != null;
   }
 
   public bool IsAccumulatedCard(NumberedCard numberedCard)
   {
     bool inCards = this.accumulatedCards.Find(x => x.cardID == numberedCard.cardID) != null;
     bool inSpecials = this.accumulatedSpecialCards.Find(x => x.cardID == numberedCard.cardID) != null;
-    bool ret = inCards || inSpecials;
-    return ret;
+    return inCards || inSpecials;
   }
 
   public bool IsOwnedCards(Card[] cards)
@@ -325,8 +322,7 @@ public class CardsProgressionModule : Module
 
   private bool AllCardsCollected()
   {
-    bool ret = this.cardsCollection.Count >= this.cardsDatabase.numberedCards.Length - 1;
-    return ret;
+    return this.cardsCollection.Count >= this.cardsDatabase.numberedCards.Length - 1;
   }
 
   public void AddCards (NumberedCard card)
@@ -367,14 +363,12 @@ public class CardsProgressionModule : Module
 
   public int GetCardsProgression ()
   {
-    int ret = this.cardsCollection.Count;
-    return ret;
+    return this.cardsCollection.Count;
   }
 
   public string GetCardsProgressionStr ()
   {
-    string ret = this.GetCardsProgression() + "/" + this.cardsDatabase.numberedCards.Length;
-    return ret;
+    return this.GetCardsProgression() + "/" + this.cardsDatabase.numberedCards.Length;
   }
 
   public void GetAllCards ()
