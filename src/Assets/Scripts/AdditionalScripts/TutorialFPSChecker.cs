@@ -27,11 +27,10 @@ public class TutorialFPSChecker : MonoBehaviour
 		}	
 		else 
 		{
-			System.Action action = new System.Action(() =>
+			StartCoroutine(WaitFrames(10, () =>
 			{
 				checkingFPS = true;
-			});
-			StartCoroutine(WaitFrames(10, action));
+			}));
 		}
 	}
 
